@@ -1,0 +1,62 @@
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+public class WaveSlider : MonoBehaviour
+{
+    private float timer;
+    public Text perText;
+    public GameObject waveTimerBlock;
+    public GameObject playerFields;
+    public GameObject gameRules;
+    public GameObject waveSliderText;
+    public GameObject enemies;
+    private bool _showSeconds = true;
+    public bool isPaused;
+    private Slider mySlider;
+    private float pausedTimer = 0;
+    float num = 3;
+    // Use this for initialization
+    void Start()
+    {
+       
+    }
+
+    public void ActiveSlider(int nextWave)
+    {
+        num = nextWave;
+        mySlider = GetComponent<Slider>();
+        Debug.Log("Active slider");
+        timer = Time.deltaTime;
+        waveSliderText.SetActive(true);
+    }
+    // Update is called once per frame
+    void Update()
+    {
+        if (_showSeconds)
+        {
+            if (!isPaused)
+            {
+                timer += Time.deltaTime;
+                mySlider.value = (num - timer) / (num - pausedTimer);
+                int localWave = System.Convert.ToInt32((num - timer % 60));
+                if (localWave != 0)
+                {
+                    waveSliderText.GetComponent<Text>().text = localWave.ToString() + " s";
+                }
+                else
+                {
+                    waveSliderText.SetActive(false);
+                    waveTimerBlock.SetActive(false);
+                    enemies.GetComponent<Enemies>().StartWave();
+                }
+            }
+            else
+            {
+                pausedTimer += Time.deltaTime;
+                timer += Time.deltaTime;
+                num += Time.deltaTime;
+            }
+        }
+    }
+}
