@@ -1,0 +1,19 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Switch of a setting: flips it, saves it through Settings and shows ON / OFF
+/// </summary>
+public class SwitchOnOff : MonoBehaviour
+{
+    public bool _isOn = true;
+    public Text stateText;                  // ON / OFF text of the switch
+    public GameObject localization;         // the scene's Localization
+
+    public void ButtonClick()
+    {
+        _isOn = !_isOn;
+        GetComponent<Settings>().ButtonClick();
+        stateText.text = localization.GetComponent<Localization>().translations[PlayerPrefs.GetInt("language"), _isOn ? 25 : 26];
+    }
+}
