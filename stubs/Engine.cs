@@ -187,7 +187,10 @@ namespace UnityEngine
         // The host's way to start: builds the scene at once and wakes its objects.
         public static void LoadScene(string name)
         {
-            foreach (var go in objects.ToList()) DestroyNow(go);
+            // the old scene's scripts hear OnDestroy while all of it is still there, then it goes
+            foreach (var mb in objects.ToList().SelectMany(go => go.components.OfType<MonoBehaviour>()))
+                if (mb.awoken && !mb.destroyed) Call(mb, "OnDestroy");
+            foreach (var go in objects.ToList()) { go.destroyed = true; go.components.ForEach(c => c.destroyed = true); }
             objects.Clear();
             routines.Clear();
             destroyQueue.Clear();
