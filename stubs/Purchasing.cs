@@ -87,7 +87,9 @@ namespace UnityEngine.Purchasing
     public static class UnityPurchasing
     {
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder) =>
-            listener.OnInitialized(new Controller { listener = listener, products = builder.products }, null);
+            listener.OnInitialized(new Controller { listener = listener, products = builder.products }, new Extensions());
+
+        class Extensions : IExtensionProvider { }
 
         class Controller : IStoreController
         {

@@ -156,6 +156,7 @@ public class UnitPanel : MonoBehaviour
         GetComponent<Unit>().column = j;
         GetComponent<Unit>().getEnemies(j);
         gridStatus[i, j] = true;
+        coins = -unitsCost[type];
         switch (type)
         {
             case 0:

@@ -45,6 +45,9 @@ public class Settings : MonoBehaviour
                 case "notifications":
                     PlayerPrefs.SetInt("notifications", 1);
                     break;
+                case "language":
+                    PlayerPrefs.SetInt("language", 0);
+                    break;
             }
         }       
         else
@@ -61,6 +64,9 @@ public class Settings : MonoBehaviour
                     break;
                 case "notifications":
                     PlayerPrefs.SetInt("notifications", 0);
+                    break;
+                case "language":
+                    PlayerPrefs.SetInt("language", 1);
                     break;
             }
         }        

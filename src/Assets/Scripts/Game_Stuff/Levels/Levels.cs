@@ -9,7 +9,6 @@ public class Levels : MonoBehaviour {
     public GameObject
         winPopup,
         losePopup,
-        playerFields,
         enemies;
 
     // Enemy types of the level, in order: more enemies and harder types as levels rise
