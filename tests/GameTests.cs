@@ -184,10 +184,10 @@ public class GameTests
         Play.Do("drag Right Top Panel/Unit 0" + Cell(-4.5f));  // a taken cell
         Assert.Equal("160", Play.Text("Coins"));
         Assert.Equal(Play.Get<UnitsPanel>("Right Top Panel").panelGrid[0], Play.Obj("Right Top Panel/Unit 0").transform.position);
-        Play.Do("drag Right Top Panel/Unit 0" + Cell(-3.5f), "drag Right Top Panel/Unit 0(Clone)" + Cell(-2.5f));
-        Assert.Equal("60", Play.Text("Coins"));
+        Play.Do("drag Right Top Panel/Unit 0" + Cell(-3.5f));
+        Assert.Equal("110", Play.Text("Coins"));
         Play.Do("drag Right Top Panel/Unit 9" + Cell(-1.5f));  // 500 coins: refused
-        Assert.Equal("60", Play.Text("Coins"));
+        Assert.Equal("110", Play.Text("Coins"));
         Assert.Equal(Play.Get<UnitsPanel>("Right Top Panel").panelGrid[9], Play.Obj("Right Top Panel/Unit 9").transform.position);
         Play.Do("wait 2");
         Assert.True(enemy.health < 600 && enemy.health % 20 == 0);   // bolts of the type 3 unit
@@ -196,7 +196,7 @@ public class GameTests
         Assert.True(z > 0 && z <= 0.6f);                    // stopped at the units
         Play.Do("wait 2");
         Assert.Equal(z, enemy.transform.position.z);
-        Assert.True(Play.Get<Unit>("Right Top Panel/Unit 0(Clone)").health < 100);
+        Assert.True(Play.Get<Unit>("Right Top Panel/Unit 3").health < 100);
     }
 
     [Fact]

@@ -22,6 +22,8 @@ public class UnitsPanel: MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
+        foreach (Unit unit in GetComponentsInChildren<Unit>())
+            units[unit.type] = unit.gameObject;
     }
 
     // Update is called once per frame
