@@ -398,7 +398,7 @@ namespace UnityEngine
                     if (f.FieldType == typeof(GameObject) && f.Name.Contains("gameObject")) continue;
                     if (f.Name == "children" || f.Name == "parentTransform" || f.Name.Contains("awoken") || f.Name.Contains("started")) continue;
                     if (script && t.Assembly != typeof(Object).Assembly &&
-                        (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.IsNotSerialized || f.IsInitOnly
+                        (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.IsInitOnly
                          || (f.FieldType.IsArray && f.FieldType.GetArrayRank() > 1) || typeof(Delegate).IsAssignableFrom(f.FieldType)))
                         continue;
                     f.SetValue(to, Remap(f.GetValue(from), map));
