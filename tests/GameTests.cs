@@ -6,14 +6,14 @@ using Xunit;
 // The battle (scene "game"), jobs 10-19, played from the start through the example's commands.
 public class GameTests
 {
-    const string Fresh = "level=1 currentLevel=1 touches=100 ";
+    const string Fresh = "helper=1 level=1 currentLevel=1 touches=100 ";
     const string Enemy0 = "Enemies/Environment/Enemy 0(Clone)";
 
-    // Into battle after the tour (helper_game), the monster and coins hints already seen unless asked.
+    // Into battle by the menu's Play, after the tour (helper_game), the monster and coins hints already seen unless asked.
     static void Battle(string prefs = "", string helpers = "helper_game=1 helper_monster=1 helper_coins=1 ")
     {
         Play.Start(Fresh + helpers + prefs);
-        EngineHost.LoadScene("game");
+        Play.Do("wait 0.02", "tap Main Canvas/menu9x16/Main Window/Play", "wait 0.05");
     }
 
     // Taps the level's enemies from..to-1 as each comes (with playerLevel=100 one tap kills the first types).
@@ -33,8 +33,7 @@ public class GameTests
     [Fact]
     public void Job10_FirstBattleTourThenReadyGoAndWaveTimer()
     {
-        Play.Start(Fresh + "helper_monster=1");
-        EngineHost.LoadScene("game");
+        Battle("", "helper_monster=1 ");
         Play.Do("wait 0.5");
         Assert.True(Play.Active("Helper"));
         Assert.Equal("This is a battlefield.", Play.Text("Helper/Helper Text"));
