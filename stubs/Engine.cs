@@ -119,14 +119,14 @@ namespace UnityEngine
         public Quaternion rotation { get; set; } = Quaternion.identity;
         public Vector3 localScale { get; set; } = Vector3.one;
 
-        public Transform parent { get => parentTransform; set => SetParent(value); }
+        public Transform parent => parentTransform;
         public Vector3 localPosition { get => localPos; set => localPos = value; }
         public Vector3 position
         {
             get => parentTransform == null ? localPos : parentTransform.position + localPos;
             set => localPos = parentTransform == null ? value : value - parentTransform.position;
         }
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
+        public Vector3 eulerAngles => rotation.eulerAngles;
 
         public void SetParent(Transform newParent, bool worldPositionStays = true)
         {
@@ -165,7 +165,7 @@ namespace UnityEngine
 
     public static class EngineHost
     {
-        public static float FrameTime = 1f / 64f;          // a fixed step, so runs repeat exactly
+        const float FrameTime = 1f / 64f;                   // a fixed step, so runs repeat exactly
         public static TextWriter Out = Console.Out;         // where Debug.Log and script errors print
         public static int Exceptions;                       // script errors caught while frames went on
         public static readonly List<string> Errors = new List<string>();

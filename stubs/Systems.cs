@@ -116,7 +116,6 @@ namespace UnityEngine
     {
         Material shared;
         bool own;
-        public bool enabled { get; set; } = true;
 
         // As in Unity, the first read gives this renderer its own copy of a shared material.
         public Material material
@@ -163,7 +162,7 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        public string state = "";
+        string state = "";
         public readonly List<string> triggers = new List<string>();
         public void Play(string stateName) => state = stateName;
         public void SetTrigger(string name) => triggers.Add(name);

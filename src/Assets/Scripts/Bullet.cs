@@ -12,22 +12,8 @@ public class Bullet : MonoBehaviour
 
     void Start()
     {
-        GameObject enemiesObj = GameObject.Find("Enemies");
-        switch (column)
-        {
-            case 0:
-                enemies = enemiesObj.GetComponent<Enemies>().enemiesFirst;
-                break;
-            case 1:
-                enemies = enemiesObj.GetComponent<Enemies>().enemiesSecond;
-                break;
-            case 2:
-                enemies = enemiesObj.GetComponent<Enemies>().enemiesThird;
-                break;
-            case 3:
-                enemies = enemiesObj.GetComponent<Enemies>().enemiesFourth;
-                break;
-        }
+        Enemies enemiesField = GameObject.Find("Enemies").GetComponent<Enemies>();
+        enemies = new GameObject[][] { enemiesField.enemiesFirst, enemiesField.enemiesSecond, enemiesField.enemiesThird, enemiesField.enemiesFourth }[column];
         transform.position = new Vector3(unitPosition.x, unitPosition.y + 0.1f, unitPosition.z);
     }
 
