@@ -20,8 +20,6 @@ static class Build
         return go;
     }
 
-    public static T Add<T>(GameObject go) where T : Component => go.AddComponent<T>();
-
     public static GameObject Label(string name, Transform parent, string text = "")
     {
         var go = Obj(name, parent);
