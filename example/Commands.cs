@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using UnityEngine.UI;
@@ -139,7 +140,14 @@ public static class Commands
         var go = EngineHost.FindAny(path);
         if (go == null) { EngineHost.Out.WriteLine(path + ": not found"); return; }
         var text = go.GetComponent<Text>();
+        var renderer = go.GetComponent<Renderer>();
+        var camera = go.GetComponent<Camera>();
+        var scale = go.transform.localScale;
         EngineHost.Out.WriteLine(path + ": " + (go.activeInHierarchy ? "active" : "inactive")
-            + (text != null ? " \"" + text.text + "\"" : "") + " at " + go.transform.position);
+            + (text != null ? " \"" + text.text + "\"" : "") + " at " + go.transform.position
+            + (renderer != null && renderer.sharedMaterial != null ? ", material " + renderer.sharedMaterial.name : "")
+            + (scale != Vector3.one ? ", scale " + scale : "")
+            + (camera != null ? ", orthographic size " + camera.orthographicSize + ", field of view " + camera.fieldOfView : "")
+            + string.Concat(go.GetComponents<AudioSource>().Select(a => ", played " + (a.lastPlayed != null ? a.lastPlayed.name : "nothing"))));
     }
 }

@@ -163,6 +163,7 @@ static class GameScene
         // Right Top Panel: one unit of each type at its place, the prefabs it makes the next ones from
         var panel = panelGo.AddComponent<UnitsPanel>();
         panel.rightPanel = panelGo.transform;
+        panel.unitsCost = new[] { 50, 100, 70, 100, 100, 150, 200, 250, 250, 500 };
         var grey = Prefab("Grey Block");
         grey.AddComponent<SpriteRenderer>();
         var bolt = Prefab("Bolt");
@@ -249,7 +250,6 @@ static class GameScene
         prices.gems22 = gemsPrice[1];
         prices.gems60 = gemsPrice[2];
         prices.gems130 = gemsPrice[3];
-        Button("Close", store.transform, () => store.SetActive(false));
         Button("Store", hud.transform, () => { store.SetActive(true); purchase.UpdatePrices(); });
         for (int i = 0; i < 6; i++)
         {
@@ -264,7 +264,7 @@ static class GameScene
         gameData.RightPanel = panelGo;
         gameData.MainEnvironment = environment;
 
-        CompletePopupUI Complete(string name)
+        CompletePopupUI Complete(string name, string second, System.Action secondClick)
         {
             var go = Inactive(name, canvas);
             Audio(go, "counter");
@@ -289,15 +289,15 @@ static class GameScene
                 ui.stars[i].transform.localScale = Vector3.zero;
                 ui.starsFX[i] = Inactive("Star FX " + (i + 1), t);
             }
-            ui.buttons = new[] { Button("Levels", t, () => gameData.LoadLevels()), Button("Next Level", t, () => gameData.NextLevel()), Button("Main Menu", t, () => gameData.LoadMainMenu()) };
+            ui.buttons = new[] { Button("Levels", t, () => gameData.LoadLevels()), Button(second, t, secondClick), Button("Main Menu", t, () => gameData.LoadMainMenu()) };
             foreach (var b in ui.buttons) { b.SetActive(false); b.transform.localScale = Vector3.zero; }
             ui.pos_01 = ui.stars[0].transform;
             ui.pos_02 = ui.stars[1].transform;
             ui.pos_03 = ui.stars[2].transform;
             return ui;
         }
-        var win = Complete("Win Popup");
-        var lose = Complete("Lose Popup");
+        var win = Complete("Win Popup", "Next Level", gameData.NextLevel);
+        var lose = Complete("Lose Popup", "Restart", gameData.LoadGame);
         levels.winPopup = win.gameObject;
         levels.losePopup = lose.gameObject;
 
@@ -338,7 +338,7 @@ static class GameScene
         control.popupPanel = Obj("Panel", go.transform);
         control.popupPanel.transform.localScale = Vector3.zero;
         control._isCloseOn = closeButton;
-        if (closeButton) control.buttonClose = Obj("Close Button", go.transform);
+        if (closeButton) control.buttonClose = Button("Close Button", go.transform, () => go.SetActive(false));
         return go;
     }
 }

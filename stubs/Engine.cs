@@ -212,7 +212,7 @@ namespace UnityEngine
             objects.Clear(); routines.Clear(); destroyQueue.Clear(); DG.Tweening.DOTween.tweens.Clear();
             Time.time = 0; Time.deltaTime = 0; frame = 0; Exceptions = 0; Errors.Clear();
             pendingScene = null; pendingAsync = null; activeScene = ""; OnInput = null;
-            Input.Clear(); Random.InitState(1);
+            Input.Clear(); Random.InitState(1); Purchasing.StoreStandIn.approved.Clear();
         }
 
         public static void Run(float seconds)

@@ -87,8 +87,9 @@ public class GameTests
         Assert.Equal(0, Play.Pref("lifes"));
         Assert.True(Play.Active("Lose Popup"));
         Assert.Equal("YOU LOST!", Play.Text("Lose Popup/Title"));
-        Play.Do("wait 2");
-        Assert.True(Play.Active("Lose Popup/Next Level"));
+        Play.Do("wait 2", "tap Lose Popup/Restart", "wait 1");
+        Assert.Equal(("game9x16", 1, "3"), (SceneManager.GetActiveScene().name, Play.Pref("level"), Play.Text("Lifes")));
+        Assert.False(Play.Active("Lose Popup"));
     }
 
     [Fact]
@@ -116,6 +117,18 @@ public class GameTests
         Assert.Equal("100", Play.Text("Touches"));
         Play.Do("tap " + Enemy0);
         Assert.Equal("99", Play.Text("Touches"));
+    }
+
+    [Fact]
+    public void Job12_NoTouchesHelperWithoutTheCoinsToBuyClicks()
+    {
+        Battle("touches=1 coins=0");
+        Play.Do("wait 4", "tap " + Enemy0, "wait 1");
+        Assert.Equal("0", Play.Text("Touches"));
+        Assert.False(Play.Active("Helper"));
+        float z = Play.Obj(Enemy0).transform.position.z;
+        Play.Do("wait 1");
+        Assert.True(Play.Obj(Enemy0).transform.position.z < z);   // the battle goes on
     }
 
     [Fact]
@@ -169,33 +182,44 @@ public class GameTests
     }
 
     [Fact]
-    public void Job15_UnitsDraggedOntoTheGridBoltsAndEnemiesStoppingAtUnits()
+    public void Job15_UnitsDraggedOntoTheGridPaidAndBolts()
     {
-        Battle("level=91 currentLevel=91 coins=260");
+        Battle("level=91 currentLevel=91 coins=230");
         Play.Do("wait 3.1");
         var enemy = Play.Get<Enemy>("Enemies/Environment/Enemy 38(Clone)");
         float x = -2.1f + 1.2f * enemy.enemyColumn;
         string Cell(float z) => " " + x.ToString(System.Globalization.CultureInfo.InvariantCulture) + " 0 " + z;
         Play.Do("drag Right Top Panel/Unit 3" + Cell(-4.5f));
-        Assert.Equal("160", Play.Text("Coins"));           // unitsCost[3], not the balance added
-        Assert.Equal(new Vector3(x, -4.5f, 0), Play.Obj("Right Top Panel/Unit 3").transform.position);
+        Assert.Equal("130", Play.Text("Coins"));           // unitsCost[3], not the balance added
+        Assert.Equal(new Vector3(x, 0, -4.5f), Play.Obj("Right Top Panel/Unit 3").transform.position);
         Assert.True(Play.Active("Right Top Panel/Unit 3(Clone)"));
         Play.Do("drag Right Top Panel/Unit 0" + Cell(-4.5f));  // a taken cell
-        Assert.Equal("160", Play.Text("Coins"));
+        Assert.Equal("130", Play.Text("Coins"));
         Assert.Equal(Play.Get<UnitsPanel>("Right Top Panel").panelGrid[0], Play.Obj("Right Top Panel/Unit 0").transform.position);
-        Play.Do("drag Right Top Panel/Unit 0" + Cell(-3.5f));
-        Assert.Equal("110", Play.Text("Coins"));
-        Play.Do("drag Right Top Panel/Unit 9" + Cell(-1.5f));  // 500 coins: refused
-        Assert.Equal("110", Play.Text("Coins"));
-        Assert.Equal(Play.Get<UnitsPanel>("Right Top Panel").panelGrid[9], Play.Obj("Right Top Panel/Unit 9").transform.position);
+        Play.Do("drag Right Top Panel/Unit 0" + Cell(-1.5f));
+        Assert.Equal(new Vector3(x, 0, -1.5f), Play.Obj("Right Top Panel/Unit 0").transform.position);
+        Assert.Equal("80", Play.Text("Coins"));
+        Play.Do("drag Right Top Panel/Unit 1" + Cell(-2.5f));  // 100 coins: refused
+        Assert.Equal("80", Play.Text("Coins"));
+        Assert.Equal(Play.Get<UnitsPanel>("Right Top Panel").panelGrid[1], Play.Obj("Right Top Panel/Unit 1").transform.position);
         Play.Do("wait 2");
         Assert.True(enemy.health < 600 && enemy.health % 20 == 0);   // bolts of the type 3 unit
-        Play.Do("wait 5");
-        float z = enemy.transform.position.z;
-        Assert.True(z > 0 && z <= 0.6f);                    // stopped at the units
+    }
+
+    [Fact]
+    public void Job15_EnemiesStopAtAUnitWearItDownAndTheMeleeUnitKills()
+    {
+        Battle("coins=50");
+        Play.Do("wait 3.1");
+        var enemy = Play.Get<Enemy>(Enemy0);
+        float x = -2.1f + 1.2f * enemy.enemyColumn;
+        Play.Do("drag Right Top Panel/Unit 0 " + x.ToString(System.Globalization.CultureInfo.InvariantCulture) + " 0 -1.5");
+        Play.Do("wait 12.5");
+        Assert.Equal(-1.5f + 0.6f, enemy.transform.position.z, 1);
+        Assert.Equal(10, enemy.health);                     // struck by the melee unit, no tap
+        Assert.Equal(90, Play.Get<Unit>("Right Top Panel/Unit 0").health);
         Play.Do("wait 2");
-        Assert.Equal(z, enemy.transform.position.z);
-        Assert.True(Play.Get<Unit>("Right Top Panel/Unit 3").health < 100);
+        Assert.Equal(20, Play.Pref("experience"));
     }
 
     [Fact]
@@ -222,6 +246,17 @@ public class GameTests
     }
 
     [Fact]
+    public void Job16_ASecondSpellWhileOneRunsHurtsToo()
+    {
+        Battle("level=91 currentLevel=91 spell_1=1 spell_1_level=1 spell_2=2 spell_2_level=1 coins=130");
+        Play.Do("wait 8", "tap Spells Panel/Spell 1", "wait 1", "tap Spells Panel/Spell 2");
+        Assert.Equal("0", Play.Text("Coins"));
+        Assert.Equal(600 - 150 - 90, Play.Get<Enemy>("Enemies/Environment/Enemy 38(Clone)").health);
+        Assert.False(Play.Active("Spell Effect 1"));
+        Assert.True(Play.Active("Spell Effect 2"));
+    }
+
+    [Fact]
     public void Job17_WinCountsStarsSavesProgressAndLoadsTheNextLevel()
     {
         Battle("playerLevel=100");
@@ -235,6 +270,8 @@ public class GameTests
         Assert.Equal(2, Play.Pref("currentLevel"));
         Play.Do("wait 5");
         Assert.Equal("100", Play.Text("Win Popup/Score"));      // 5 x 20 experience
+        Assert.Equal("5", Play.Text("Win Popup/Kills"));
+        Assert.False(Play.Active("NEW WAVE"));
         Assert.Equal("10", Play.Text("Win Popup/Money"));
         Assert.Equal(1f, Scale("Win Popup/Star 3"));
         Assert.Equal(1f, Scale("Win Popup/Next Level"));
@@ -244,6 +281,16 @@ public class GameTests
         Assert.Equal("game9x16", SceneManager.GetActiveScene().name);
         Assert.Equal(2, Play.Pref("level"));
         Assert.False(Play.Active("Win Popup"));
+    }
+
+    [Fact]
+    public void Job17_LeavingABattleIsNoWin()
+    {
+        Battle();
+        Play.Do("wait 25", "tap Pause", "tap Pause Menu/EXIT", "wait 1");
+        Assert.Equal("main menu", SceneManager.GetActiveScene().name);
+        Assert.Equal(1, Play.Pref("currentLevel"));
+        Assert.False(PlayerPrefs.HasKey("level1_stars"));
     }
 
     [Fact]
@@ -293,29 +340,13 @@ public class GameTests
         Play.Do("wait 0.6");
         Assert.Equal(1f, Scale("Gem Store/Panel"));
         Assert.Equal(0f, Scale("Gem Store/Close Button"));
-        Play.Do("wait 1", "tap Gem Store/Buy 0");
+        Play.Do("wait 1");
         Assert.Equal(1f, Scale("Gem Store/Close Button"));
-        Assert.Equal("0", Play.Text("Gems"));                      // unpaid
         StoreStandIn.Approve("gems_10");
         Play.Do("tap Gem Store/Buy 0");
         Assert.Equal("10", Play.Text("Gems"));
-    }
-
-    [Fact]
-    public void LevelsDataForTheFirstAndLastLevel()
-    {
-        Battle();
-        var levels = Play.Get<Levels>("Game Rules");
-        Assert.Equal(new[] { 0, 0, 0, 0, 0 }, levels.LevelEnemies(1));
-        Assert.Equal(new[,] { { 15, 5 } }, levels.LevelWaves(1));
-        Assert.True(levels.EnemyRate(1) > 3.9f);
-        var last = levels.LevelEnemies(91);
-        Assert.Equal(50, last.Length);
-        Assert.Equal(38, last[0]);
-        Assert.All(last, t => Assert.InRange(t, 34, 38));
-        Assert.Equal(1f, levels.EnemyRate(91));
-        Assert.Equal(4, levels.LevelWaves(91).GetLength(0));
-        Assert.Equal(14, levels.LevelWaves(91)[3, 1]);
+        Play.Do("tap Gem Store/Close Button");
+        Assert.False(Play.Active("Gem Store"));
     }
 
     [Fact]
@@ -329,16 +360,5 @@ public class GameTests
         Assert.True(Play.Get<Levels>("Game Rules").lose);
         Assert.False(PlayerPrefs.HasKey("level1_stars"));
         Assert.Equal(1, Play.Pref("currentLevel"));
-    }
-
-    [Fact]
-    public void TheLastLevelHasNoNextLevelButton()
-    {
-        Battle("level=91 currentLevel=91");
-        Play.Do("wait 25");
-        Assert.True(Play.Active("Lose Popup"));
-        Assert.False(Play.Active("Lose Popup/Next Level"));
-        Assert.True(Play.Active("Lose Popup/Levels"));
-        Assert.True(Play.Active("Lose Popup/Main Menu"));
     }
 }

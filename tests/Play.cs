@@ -14,7 +14,7 @@ static class Play
     // A fresh game on its own prefs file holding the given values; "main menu" is loaded.
     public static void Start(string prefs = "", int width = 1080, int height = 1920)
     {
-        var file = Path.Combine(Path.GetTempPath(), "game-test.prefs");
+        var file = Path.Combine(Path.GetTempPath(), "game-test-" + System.Environment.ProcessId + ".prefs");
         File.WriteAllLines(file, prefs.Split(' ', System.StringSplitOptions.RemoveEmptyEntries));
         Log = new StringWriter();
         EngineHost.Out = Log;

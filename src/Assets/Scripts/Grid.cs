@@ -144,7 +144,7 @@ public class UnitPanel : MonoBehaviour
             }
         }
     }
-    void CreateUnit(float x, float y, float z, int i, int j)
+    void CreateUnit(float x, float z, float y, int i, int j)
     {
         transform.position = new Vector3(x, y, z);
         transform.rotation = Quaternion.LookRotation(new Vector3(0f, 180, 0));

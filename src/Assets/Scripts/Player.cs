@@ -18,7 +18,22 @@ public class Player : MonoBehaviour
     public bool warClick = true;                        // false while a helper tour is up
     public bool helperClose = true;                     // false while a helper is up
     public bool environmentClick;                       // a coin or gem was tapped this frame
-    public bool spellActive;
+    public bool spellActive                             // set on by Spells for each paid spell, off by SpellsSlider
+    {
+        get { return spellOn; }
+        set
+        {
+            spellOn = value;
+            if (spellObject != null)
+            {
+                spellObject.SetActive(false);
+            }
+            if (value)
+            {
+                StartSpell();
+            }
+        }
+    }
 
     public int[] playerTouchForce = new int[] { 10, 15, 20, 25, 30, 40, 50, 60, 70, 85, 100 };   // by playerLevel / 10
     public int touchesPrice = 50;                       // coins for a pack of clicks
@@ -26,7 +41,7 @@ public class Player : MonoBehaviour
 
     private bool helperWasUp;                           // a helper was up at the end of the previous frame
     private bool touchesHelper;                         // the touches helper was started
-    private bool spellWasActive;
+    private bool spellOn;
     private GameObject spellObject;
 
     void Start()
@@ -59,35 +74,30 @@ public class Player : MonoBehaviour
         }
 
         if (PlayerPrefs.GetInt("touches") <= 0 && PlayerPrefs.GetInt("helper_touches") != 1 && !touchesHelper && !helperUp
-            && enemies.GetComponent<Enemies>().startGameActivity)
+            && enemies.GetComponent<Enemies>().startGameActivity && PlayerPrefs.GetInt("coins") >= touchesPrice)
         {
             touchesHelper = true;
             gameRules.GetComponent<GameRules>().StartHelper("touches");
         }
 
-        // Spells: damage every enemy on the field once when the spell starts
-        if (spellActive && !spellWasActive)
-        {
-            GameRules rules = gameRules.GetComponent<GameRules>();
-            Enemies enemiesField = enemies.GetComponent<Enemies>();
-            int spell = rules.activeSpell;
-            int force = rules.spellsLevelsForce[spell - 1, PlayerPrefs.GetInt("spell_" + spell + "_level") - 1];
-            spellObject = rules.GetSpell();
-            spellObject.SetActive(true);
-            enemiesField.damageColorBase = false;
-            enemiesField.damageColorType = spell - 1;
-            SpellDamage(enemiesField.enemiesFirst, force);
-            SpellDamage(enemiesField.enemiesSecond, force);
-            SpellDamage(enemiesField.enemiesThird, force);
-            SpellDamage(enemiesField.enemiesFourth, force);
-        }
-        if (!spellActive && spellWasActive)
-        {
-            spellObject.SetActive(false);
-        }
-        spellWasActive = spellActive;
-
         helperWasUp = !warClick || !helperClose || gameRules.GetComponent<GameRules>().popupMenu;
+    }
+
+    // The spell appears and damages every enemy on the field once
+    void StartSpell()
+    {
+        GameRules rules = gameRules.GetComponent<GameRules>();
+        Enemies enemiesField = enemies.GetComponent<Enemies>();
+        int spell = rules.activeSpell;
+        int force = rules.spellsLevelsForce[spell - 1, PlayerPrefs.GetInt("spell_" + spell + "_level") - 1];
+        spellObject = rules.GetSpell();
+        spellObject.SetActive(true);
+        enemiesField.damageColorBase = false;
+        enemiesField.damageColorType = spell - 1;
+        SpellDamage(enemiesField.enemiesFirst, force);
+        SpellDamage(enemiesField.enemiesSecond, force);
+        SpellDamage(enemiesField.enemiesThird, force);
+        SpellDamage(enemiesField.enemiesFourth, force);
     }
 
     void SpellDamage(GameObject[] column, int force)

@@ -64,9 +64,9 @@ public class Unit : MonoBehaviour
                 {
                     if (enemies[i] != null)
                     {
-                        if ((enemies[i].transform.position.y - transform.position.y) > 0)
+                        if ((enemies[i].transform.position.z - transform.position.z) > 0)
                         {
-                            if ((enemies[i].transform.position.y - transform.position.y) <= 0.6f)
+                            if ((enemies[i].transform.position.z - transform.position.z) <= 0.6f)
                             {
                                 GetComponent<Animator>().Play("attack01");
                                 enemies[i].GetComponent<Enemy>().health -= 20;

@@ -140,7 +140,7 @@ public class CompletePopupUI : MonoBehaviour
         if (PlayerPrefs.GetInt("sound") == 1) {
             GetComponent<AudioSource>().Play();
         }
-        for (int i = 0; i <= killsLevel; i=i+10) {
+        for (int i = 0; i <= killsLevel; i++) {
             death.text = i.ToString();
             yield return null;
         }

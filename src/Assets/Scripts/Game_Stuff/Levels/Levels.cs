@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 
 public class Levels : MonoBehaviour {
 
@@ -36,7 +35,11 @@ public class Levels : MonoBehaviour {
         return levelWaves;
     }
 
+    // A battle being left (GameData.LoadScene switches its battlefield off) is no win
     public void PlayerWin() {
+        if (!enemies.GetComponent<Enemies>().environment.gameObject.activeInHierarchy) {
+            return;
+        }
         win = true;
         enemies.GetComponent<Enemies>().win = true;
         GetComponent<GameRules>().popupMenu = true;
@@ -59,9 +62,11 @@ public class Levels : MonoBehaviour {
         ShowPopup(losePopup, 0);
     }
 
-    // The popup counts up in its Awake/Start, so its fields are filled before it shows
+    // The popup counts up in its Awake/Start, so its fields are filled before it shows; the wave timer stops
     void ShowPopup(GameObject popup, int stars) {
         GameRules gameRules = GetComponent<GameRules>();
+        gameRules.PausedWaveTimer();
+        enemies.GetComponent<Enemies>().newWave.SetActive(false);
         CompletePopupUI completePopup = popup.GetComponent<CompletePopupUI>();
         completePopup.killsLevel = gameRules.killLevel;
         completePopup.expLevel = gameRules.expLevel;
