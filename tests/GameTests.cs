@@ -350,7 +350,7 @@ public class GameTests
     }
 
     [Fact]
-    public void LoseBeforeWinWhenTheLastEnemyTakesTheLastLife()
+    public void Job11_LoseBeforeWinWhenTheLastEnemyTakesTheLastLife()
     {
         Battle("playerLevel=100");
         KillAsTheyCome(0, 2);

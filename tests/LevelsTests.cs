@@ -18,7 +18,7 @@ public class LevelsTests
     // Job 8: open levels lit, stars gold, clouds lifted, the camera and pointer at the next level;
     // tapping an open level selects it, a closed one not; "Level N" loads the game at that level
     [Fact]
-    public void LevelsMap()
+    public void Job8_LevelsMap()
     {
         ToLevels("level=17 currentLevel=18 level17_stars=2");
         Assert.Equal(("active", "dark"), (Mat("Level Cube 18"), Mat("Level Cube 19")));
@@ -35,7 +35,7 @@ public class LevelsTests
 
     // Job 9: a pinch changes the camera's field of view; a one-finger swipe pans the camera and the canvas
     [Fact]
-    public void PinchAndSwipe()
+    public void Job9_PinchAndSwipe()
     {
         ToLevels("");
         var cam = Camera.main;

@@ -20,7 +20,7 @@ public class MenuTests
     [InlineData(1080, 2220, "9x18.5")]
     [InlineData(1080, 2340, "9x19.5")]
     [InlineData(1200, 1920, "10x16")]
-    public void LayoutByAspect(int width, int height, string aspect)
+    public void Job1_MenuLayoutByAspect(int width, int height, string aspect)
     {
         Play.Start("helper=1", width, height);
         Play.Do("wait 1");
@@ -33,7 +33,7 @@ public class MenuTests
 
     // Job 2: a new player's Play starts the tour; 18 taps on the helper, 500 coins at the 7th, then it is saved
     [Fact]
-    public void FirstStartTour()
+    public void Job2_FirstStartTour()
     {
         Play.Start();
         Play.Do("wait 1", "tap " + W + "Play");
@@ -48,12 +48,19 @@ public class MenuTests
         Assert.Equal((1, "500", "main menu"), (Play.Pref("helper"), Play.Text(F + "Coins"), Scene));
     }
 
-    // Job 3: Play shows the loading window, its slider and percent moving, then the game scene is loaded
+    // Job 3: Levels loads "levels", whose START loads the game; the game's EXIT goes back to the menu,
+    // whose Play shows the loading window, its slider and percent moving, then loads the game
     [Fact]
-    public void PlayLoadsWithProgress()
+    public void Job3_SceneLoadingWithProgress()
     {
         Play.Start("helper=1");
-        Play.Do("wait 1", "tap " + W + "Play", "wait 0.02");
+        Play.Do("wait 1", "tap " + W + "Levels", "wait 1");
+        Assert.True(Play.Active("Levels Control"));
+        Play.Do("tap " + W + "START");
+        Assert.True(Play.Active(M + "Load Window/Loading Slider"));
+        Play.Do("wait 1");
+        Assert.Equal("game", Scene);
+        Play.Do("tap Pause", "tap Pause Menu/EXIT", "wait 1", "tap " + W + "Play", "wait 0.02");
         Assert.False(Play.Active(M + "Main Window"));
         Assert.Equal("33%", Play.Text(M + "Load Window/Loading Text"));
         Play.Do("wait 0.02");
@@ -63,25 +70,10 @@ public class MenuTests
         Assert.Equal("game9x16", Scene);
     }
 
-    // Job 3: Levels loads "levels"; there Main Menu goes back and START loads the game
-    [Fact]
-    public void LevelsAndBack()
-    {
-        Play.Start("helper=1");
-        Play.Do("wait 1", "tap " + W + "Levels", "wait 1");
-        Assert.True(Play.Active("Levels Control"));
-        Play.Do("tap " + W + "Main Menu", "wait 1");
-        Assert.Equal("main menu", Scene);
-        Play.Do("tap " + W + "Levels", "wait 1", "tap " + W + "START");
-        Assert.True(Play.Active(M + "Load Window/Loading Slider"));
-        Play.Do("wait 0.05");
-        Assert.Equal("game", Scene);
-    }
-
     // Job 4: switches save their setting (one never saved on starts OFF); music stops and starts;
     // language turns the texts Russian, and they stay so in the next scene
     [Fact]
-    public void SettingsSwitches()
+    public void Job4_SettingsSwitches()
     {
         Play.Start("helper=1 music=1 sound=1");
         Play.Do("wait 1", "tap " + W + "Settings", "wait 1");
@@ -99,9 +91,20 @@ public class MenuTests
         Assert.Equal("УРОВЕНЬ", Play.Text(F + "Level Caption"));
     }
 
+    // Job 4: the language switch starts from the saved language, so one tap on it from Russian gives English
+    [Fact]
+    public void Job4_TheLanguageSwitchStartsFromTheSavedLanguage()
+    {
+        Play.Start("helper=1 language=1");
+        Play.Do("wait 1", "tap " + W + "Settings", "wait 1");
+        Assert.Equal("ВЫКЛ.", Play.Text(S + "Language Switch/State"));
+        Play.Do("tap " + S + "Language Switch");
+        Assert.Equal((0, "ON", "STORE"), (Play.Pref("language"), Play.Text(S + "Language Switch/State"), Play.Text(W + "Store")));
+    }
+
     // Job 5: spells open for coins or gems once the level allows, NO COINS / NO GEMS when short; levels up to MAX
     [Fact]
-    public void SpellShop()
+    public void Job5_SpellShop()
     {
         Play.Start("helper=1 currentLevel=30 coins=64200 gems=20");
         Play.Do("wait 1", "tap " + W + "Spells", "wait 1");
@@ -124,7 +127,7 @@ public class MenuTests
 
     // Job 5: owned spells can be chosen, three at most: a fourth is refused with the message
     [Fact]
-    public void ChooseThreeSpells()
+    public void Job5_ChooseThreeSpells()
     {
         Play.Start("helper=1 spell_1_level=1 spell_2_level=1 spell_3_level=1 spell_4_level=1");
         Play.Do("wait 1", "tap " + W + "Spells", "wait 1");
@@ -139,7 +142,7 @@ public class MenuTests
 
     // Job 6: an upgrade raises its unit's level, to 10 at most, showing the cost and the unit's look
     [Fact]
-    public void UnitUpgrades()
+    public void Job6_UnitUpgrades()
     {
         Play.Start("helper=1");
         Play.Do("wait 1", "tap " + W + "Units/Upgrade Unit2");
@@ -151,7 +154,7 @@ public class MenuTests
 
     // Job 7: the store shows the app store's prices; a purchase is declined unless approved, then adds the gems
     [Fact]
-    public void GemStore()
+    public void Job7_GemStore()
     {
         Play.Start("helper=1 gems=5");
         Play.Do("wait 1", "tap " + W + "Store", "wait 1");
