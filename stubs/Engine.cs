@@ -13,7 +13,7 @@ namespace UnityEngine
     public class Object
     {
         internal bool destroyed;
-        public virtual string name { get; set; }
+        public string name { get; set; }
 
         // As in Unity, a destroyed object compares equal to null.
         public static bool operator ==(Object a, Object b)
@@ -49,7 +49,7 @@ namespace UnityEngine
         internal bool selfActive = true;
         internal bool isPrefab;
 
-        public GameObject(string name = "New Game Object")
+        public GameObject(string name)
         {
             this.name = name;
             components.Add(new Transform { gameObject = this });
@@ -68,12 +68,9 @@ namespace UnityEngine
             if (value) EngineHost.AwakeTree(this);
         }
 
-        public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
-
-        public Component AddComponent(Type type)
+        public T AddComponent<T>() where T : Component, new()
         {
-            var c = (Component)Activator.CreateInstance(type);
-            c.gameObject = this;
+            var c = new T { gameObject = this };
             components.Add(c);
             EngineHost.AwakeTree(this);
             return c;
@@ -90,7 +87,6 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
-        public override string name { get => gameObject.name; set => gameObject.name = value; }
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public T[] GetComponents<T>() => gameObject.GetComponents<T>();
         public T[] GetComponentsInChildren<T>() =>
@@ -103,12 +99,10 @@ namespace UnityEngine
         public bool enabled { get; set; } = true;
     }
 
-    public class Coroutine { }
-
     public class MonoBehaviour : Behaviour
     {
         internal bool awoken, started;
-        public Coroutine StartCoroutine(IEnumerator routine) => EngineHost.StartCoroutine(this, routine);
+        public void StartCoroutine(IEnumerator routine) => EngineHost.StartCoroutine(this, routine);
     }
 
     public class Transform : Component
@@ -138,15 +132,12 @@ namespace UnityEngine
         }
     }
 
-    public class YieldInstruction { }
-
-    public class WaitForSeconds : YieldInstruction
+    public class WaitForSeconds
     {
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.All)] public class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Field)]
     public class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
@@ -272,7 +263,7 @@ namespace UnityEngine
                 if (go.destroyed || go.name != parts[0] || !InScene(go) || !(inactiveToo || go.activeInHierarchy)) continue;
                 var t = go.transform;
                 for (int i = 1; i < parts.Length && t != null; i++)
-                    t = t.children.FirstOrDefault(c => !c.destroyed && c.name == parts[i] && (inactiveToo || c.gameObject.activeSelf));
+                    t = t.children.FirstOrDefault(c => !c.destroyed && c.gameObject.name == parts[i] && (inactiveToo || c.gameObject.activeSelf));
                 if (t != null) return t.gameObject;
             }
             return null;
@@ -325,11 +316,10 @@ namespace UnityEngine
             }
         }
 
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator body)
+        internal static void StartCoroutine(MonoBehaviour owner, IEnumerator body)
         {
             var r = new Routine { owner = owner, body = body };
             if (Step(r)) routines.Add(r);
-            return new Coroutine();
         }
 
         static bool Step(Routine r)
@@ -387,7 +377,7 @@ namespace UnityEngine
             return copy;
         }
 
-        // Scripts: public and [SerializeField] fields, as Unity serializes them; engine parts: their whole state.
+        // Scripts: public fields, as Unity serializes them; engine parts: their whole state.
         static void CopyFields(Component from, Component to, Dictionary<object, object> map)
         {
             bool script = from is MonoBehaviour;
@@ -398,7 +388,7 @@ namespace UnityEngine
                     if (f.FieldType == typeof(GameObject) && f.Name.Contains("gameObject")) continue;
                     if (f.Name == "children" || f.Name == "parentTransform" || f.Name.Contains("awoken") || f.Name.Contains("started")) continue;
                     if (script && t.Assembly != typeof(Object).Assembly &&
-                        (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.IsInitOnly
+                        (!f.IsPublic || f.IsInitOnly
                          || (f.FieldType.IsArray && f.FieldType.GetArrayRank() > 1) || typeof(Delegate).IsAssignableFrom(f.FieldType)))
                         continue;
                     f.SetValue(to, Remap(f.GetValue(from), map));

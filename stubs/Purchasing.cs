@@ -14,8 +14,8 @@ namespace UnityEngine.Purchasing
 {
     public enum ProductType { Consumable, NonConsumable }
     public enum PurchaseFailureReason { ProductUnavailable, PaymentDeclined }
-    public enum PurchaseProcessingResult { Complete, Pending }
-    public enum InitializationFailureReason { PurchasingUnavailable }
+    public enum PurchaseProcessingResult { Complete }
+    public enum InitializationFailureReason { }
 
     public interface IStoreListener
     {
@@ -36,7 +36,6 @@ namespace UnityEngine.Purchasing
     public class ProductDefinition
     {
         public string id, storeSpecificId;
-        public ProductType type;
     }
 
     public class ProductMetadata
@@ -77,7 +76,7 @@ namespace UnityEngine.Purchasing
         {
             products.all.Add(new Product
             {
-                definition = new ProductDefinition { id = id, storeSpecificId = id, type = type },
+                definition = new ProductDefinition { id = id, storeSpecificId = id },
                 metadata = new ProductMetadata { localizedPriceString = StoreStandIn.Prices.TryGetValue(id, out var p) ? p : "" }
             });
             return this;

@@ -16,7 +16,6 @@ namespace UnityEngine
         // The host sets the file; what it holds is loaded, and every change is written back.
         public static string path
         {
-            get => file;
             set
             {
                 file = value;
@@ -30,7 +29,7 @@ namespace UnityEngine
             }
         }
 
-        public static int GetInt(string key, int defaultValue = 0) => values.TryGetValue(key, out var v) ? v : defaultValue;
+        public static int GetInt(string key) => values.TryGetValue(key, out var v) ? v : 0;
         public static void SetInt(string key, int value) { values[key] = value; Save(); }
         public static bool HasKey(string key) => values.ContainsKey(key);
         public static void DeleteKey(string key) { values.Remove(key); Save(); }
@@ -41,7 +40,7 @@ namespace UnityEngine
         }
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Moved, Ended }
 
     public struct Touch
     {
@@ -103,13 +102,13 @@ namespace UnityEngine
     {
         public string name;
         public Color color = Color.white;
-        public Material(string name = "") { this.name = name; }
+        public Material(string name) { this.name = name; }
     }
 
     public class Sprite
     {
         public string name;
-        public Sprite(string name = "") { this.name = name; }
+        public Sprite(string name) { this.name = name; }
     }
 
     public class Renderer : Component
@@ -141,7 +140,7 @@ namespace UnityEngine
     public class AudioClip
     {
         public string name;
-        public AudioClip(string name = "") { this.name = name; }
+        public AudioClip(string name) { this.name = name; }
     }
 
     public class AudioSource : Behaviour
@@ -163,9 +162,8 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         string state = "";
-        public readonly List<string> triggers = new List<string>();
         public void Play(string stateName) => state = stateName;
-        public void SetTrigger(string name) => triggers.Add(name);
+        public void SetTrigger(string name) { }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) => new AnimatorStateInfo { state = state };
     }
 
@@ -175,12 +173,10 @@ namespace UnityEngine
         public void Play() => isPlaying = true;
     }
 
-    public class Collider : Component
+    public class BoxCollider : Component
     {
         public bool enabled { get; set; } = true;
     }
-
-    public class BoxCollider : Collider { }
 
     public class AsyncOperation
     {

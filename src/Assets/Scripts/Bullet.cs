@@ -13,7 +13,21 @@ public class Bullet : MonoBehaviour
     void Start()
     {
         Enemies enemiesField = GameObject.Find("Enemies").GetComponent<Enemies>();
-        enemies = new GameObject[][] { enemiesField.enemiesFirst, enemiesField.enemiesSecond, enemiesField.enemiesThird, enemiesField.enemiesFourth }[column];
+        switch (column)
+        {
+            case 0:
+                enemies = enemiesField.enemiesFirst;
+                break;
+            case 1:
+                enemies = enemiesField.enemiesSecond;
+                break;
+            case 2:
+                enemies = enemiesField.enemiesThird;
+                break;
+            case 3:
+                enemies = enemiesField.enemiesFourth;
+                break;
+        }
         transform.position = new Vector3(unitPosition.x, unitPosition.y + 0.1f, unitPosition.z);
     }
 
