@@ -264,7 +264,8 @@ static class GameScene
         gameData.RightPanel = panelGo;
         gameData.MainEnvironment = environment;
 
-        CompletePopupUI Complete(string name, string second, System.Action secondClick)
+        // The second button's slot: the popup hides slot 1 on level 91, where no next level is
+        CompletePopupUI Complete(string name, string second, System.Action secondClick, int slot)
         {
             var go = Inactive(name, canvas);
             Audio(go, "counter");
@@ -289,15 +290,16 @@ static class GameScene
                 ui.stars[i].transform.localScale = Vector3.zero;
                 ui.starsFX[i] = Inactive("Star FX " + (i + 1), t);
             }
-            ui.buttons = new[] { Button("Levels", t, () => gameData.LoadLevels()), Button(second, t, secondClick), Button("Main Menu", t, () => gameData.LoadMainMenu()) };
-            foreach (var b in ui.buttons) { b.SetActive(false); b.transform.localScale = Vector3.zero; }
+            ui.buttons = new[] { Button("Levels", t, () => gameData.LoadLevels()), null, Button("Main Menu", t, () => gameData.LoadMainMenu()), null };
+            ui.buttons[slot] = Button(second, t, secondClick);
+            foreach (var b in ui.buttons) if (b != null) { b.SetActive(false); b.transform.localScale = Vector3.zero; }
             ui.pos_01 = ui.stars[0].transform;
             ui.pos_02 = ui.stars[1].transform;
             ui.pos_03 = ui.stars[2].transform;
             return ui;
         }
-        var win = Complete("Win Popup", "Next Level", gameData.NextLevel);
-        var lose = Complete("Lose Popup", "Restart", gameData.LoadGame);
+        var win = Complete("Win Popup", "Next Level", gameData.NextLevel, 1);
+        var lose = Complete("Lose Popup", "Restart", gameData.LoadGame, 3);
         levels.winPopup = win.gameObject;
         levels.losePopup = lose.gameObject;
 

@@ -90,6 +90,9 @@ public class GameTests
         Play.Do("wait 2", "tap Lose Popup/Restart", "wait 1");
         Assert.Equal(("game9x16", 1, "3"), (SceneManager.GetActiveScene().name, Play.Pref("level"), Play.Text("Lifes")));
         Assert.False(Play.Active("Lose Popup"));
+        Battle("level=91 currentLevel=91 touches=0");      // the last level: no Next Level, yet Restart stays
+        Play.Do("wait 60");
+        Assert.Equal(1f, Scale("Lose Popup/Restart"));
     }
 
     [Fact]
