@@ -151,5 +151,6 @@ namespace UnityEngine
         static System.Random rng = new System.Random(1);
         public static void InitState(int seed) => rng = new System.Random(seed);
         public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
+        public static int Range(int min, int max) => rng.Next(min, max);
     }
 }

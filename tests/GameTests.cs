@@ -199,6 +199,12 @@ public class GameTests
         Play.Do("drag Right Top Panel/Unit 0" + Cell(-4.5f));  // a taken cell
         Assert.Equal("130", Play.Text("Coins"));
         Assert.Equal(Play.Get<UnitsPanel>("Right Top Panel").panelGrid[0], Play.Obj("Right Top Panel/Unit 0").transform.position);
+        var unit0 = Play.Obj("Right Top Panel/Unit 0");     // held over a free cell: the preview stands on it
+        EngineHost.OnInput = () => { Input.mousePosition = Camera.main.WorldToScreenPoint(unit0.transform.position); EngineHost.SendMouse(unit0, "OnMouseDown"); };
+        EngineHost.Frame();
+        EngineHost.OnInput = () => { Input.mousePosition = Camera.main.WorldToScreenPoint(new Vector3(x, 0, -1.5f)); EngineHost.SendMouse(unit0, "OnMouseDrag"); };
+        EngineHost.Frame();
+        Assert.Equal(new Vector3(x, 0, -1.5f), GameObject.Find("Grey Block(Clone)").transform.position);
         Play.Do("drag Right Top Panel/Unit 0" + Cell(-1.5f));
         Assert.Equal(new Vector3(x, 0, -1.5f), Play.Obj("Right Top Panel/Unit 0").transform.position);
         Assert.Equal("80", Play.Text("Coins"));
@@ -212,11 +218,12 @@ public class GameTests
     [Fact]
     public void Job15_EnemiesStopAtAUnitWearItDownAndTheMeleeUnitKills()
     {
-        Battle("coins=50");
+        Battle("coins=120");
         Play.Do("wait 3.1");
         var enemy = Play.Get<Enemy>(Enemy0);
-        float x = -2.1f + 1.2f * enemy.enemyColumn;
-        Play.Do("drag Right Top Panel/Unit 0 " + x.ToString(System.Globalization.CultureInfo.InvariantCulture) + " 0 -1.5");
+        string x = (-2.1f + 1.2f * enemy.enemyColumn).ToString(System.Globalization.CultureInfo.InvariantCulture);
+        Play.Do("drag Right Top Panel/Unit 2 " + x + " 0 -4.5");   // a unit out of reach, first in the column
+        Play.Do("drag Right Top Panel/Unit 0 " + x + " 0 -1.5");
         Play.Do("wait 12.5");
         Assert.Equal(-1.5f + 0.6f, enemy.transform.position.z, 1);
         Assert.Equal(10, enemy.health);                     // struck by the melee unit, no tap

@@ -20,6 +20,7 @@ public class MenuTests
     [InlineData(1080, 2220, "9x18.5")]
     [InlineData(1080, 2340, "9x19.5")]
     [InlineData(1200, 1920, "10x16")]
+    [InlineData(1080, 2400, "9x16")]                    // an aspect of no range: the 9x16 layout
     public void Job1_MenuLayoutByAspect(int width, int height, string aspect)
     {
         Play.Start("helper=1", width, height);
@@ -144,8 +145,9 @@ public class MenuTests
     [Fact]
     public void Job6_UnitUpgrades()
     {
-        Play.Start("helper=1");
+        Play.Start("helper=1 unit1=3");
         Play.Do("wait 1", "tap " + W + "Units/Upgrade Unit2");
+        Assert.Equal(3, Play.Pref("unit1"));                // a saved level is kept
         Assert.Equal((1, "400"), (Play.Pref("unit2"), Play.Text(W + "Units/Upgrade Unit2")));
         for (int i = 0; i < 10; i++) Play.Do("tap " + W + "Units/Upgrade Unit1");
         Assert.Equal((10, "10000"), (Play.Pref("unit1"), Play.Text(W + "Units/Upgrade Unit1")));

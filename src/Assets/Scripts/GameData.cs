@@ -99,6 +99,15 @@ public class GameData : MonoBehaviour
                 menuTypes[screenType].SetActive(true);
             }
         }
+        else
+        {
+            Debug.Log("9:16");
+            aspectRatio = "9x16";
+            if (menuTypes[screenType] != null)
+            {
+                menuTypes[screenType].SetActive(true);
+            }
+        }
         Debug.Log("screenType - " + screenType);
         Debug.Log("loadingSlider.Length - "+ loadingSlider.Length);
         Debug.Log("loadingText.Length - " + loadingText.Length);

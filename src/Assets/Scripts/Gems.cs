@@ -32,6 +32,10 @@ public class Gems : MonoBehaviour
     // Update is called once per frame
     private void Update()
     {
+        if (gameRules.GetComponent<GameRules>().popupMenu)
+        {
+            gemTimer += Time.deltaTime;
+        }
         if ((Time.time > gemTimer) && (clickStatus == false))
         {
             GetComponent<Renderer>().material.color = new Color(GetComponent<Renderer>().material.color.r, GetComponent<Renderer>().material.color.g, GetComponent<Renderer>().material.color.b, GetComponent<Renderer>().material.color.a - (1f * 0.1f));

@@ -176,69 +176,69 @@ public class UnitPanel : MonoBehaviour
         Vector3 curScreenPoint = new Vector3(Input.mousePosition.x, Input.mousePosition.y, screenPoint.z);
         Vector3 curPosition = Camera.main.ScreenToWorldPoint(curScreenPoint) + offset;
         greyImage.SetActive(true);
-        if (curPosition.x >= grid[0, 0, 0] && curPosition.x <= grid[0, 0, 1] && curPosition.y >= grid[0, 0, 2] && curPosition.y <= grid[0, 0, 3] && !gridStatus[0, 0])
+        if (curPosition.x >= grid[0, 0, 0] && curPosition.x <= grid[0, 0, 1] && curPosition.z >= grid[0, 0, 2] && curPosition.z <= grid[0, 0, 3] && !gridStatus[0, 0])
         {
-            greyImage.transform.position = new Vector3(grid[0, 0, 4], grid[0, 0, 5], grid[0, 0, 6]);
+            greyImage.transform.position = new Vector3(grid[0, 0, 4], grid[0, 0, 6], grid[0, 0, 5]);
         }
-        else if (curPosition.x >= grid[0, 1, 0] && curPosition.x <= grid[0, 1, 1] && curPosition.y >= grid[0, 1, 2] && curPosition.y <= grid[0, 1, 3] && !gridStatus[0, 1])
+        else if (curPosition.x >= grid[0, 1, 0] && curPosition.x <= grid[0, 1, 1] && curPosition.z >= grid[0, 1, 2] && curPosition.z <= grid[0, 1, 3] && !gridStatus[0, 1])
         {
-            greyImage.transform.position = new Vector3(grid[0, 1, 4], grid[0, 1, 5], grid[0, 1, 6]);
+            greyImage.transform.position = new Vector3(grid[0, 1, 4], grid[0, 1, 6], grid[0, 1, 5]);
         }
-        else if (curPosition.x >= grid[0, 2, 0] && curPosition.x <= grid[0, 2, 1] && curPosition.y >= grid[0, 2, 2] && curPosition.y <= grid[0, 2, 3] && !gridStatus[0, 2])
+        else if (curPosition.x >= grid[0, 2, 0] && curPosition.x <= grid[0, 2, 1] && curPosition.z >= grid[0, 2, 2] && curPosition.z <= grid[0, 2, 3] && !gridStatus[0, 2])
         {
-            greyImage.transform.position = new Vector3(grid[0, 2, 4], grid[0, 2, 5], grid[0, 2, 6]);
+            greyImage.transform.position = new Vector3(grid[0, 2, 4], grid[0, 2, 6], grid[0, 2, 5]);
         }
-        else if (curPosition.x >= grid[0, 3, 0] && curPosition.x <= grid[0, 3, 1] && curPosition.y >= grid[0, 3, 2] && curPosition.y <= grid[0, 3, 3] && !gridStatus[0, 3])
+        else if (curPosition.x >= grid[0, 3, 0] && curPosition.x <= grid[0, 3, 1] && curPosition.z >= grid[0, 3, 2] && curPosition.z <= grid[0, 3, 3] && !gridStatus[0, 3])
         {
-            greyImage.transform.position = new Vector3(grid[0, 3, 4], grid[0, 3, 5], grid[0, 3, 6]);
+            greyImage.transform.position = new Vector3(grid[0, 3, 4], grid[0, 3, 6], grid[0, 3, 5]);
         }
-        else if (curPosition.x >= grid[1, 0, 0] && curPosition.x <= grid[1, 0, 1] && curPosition.y >= grid[1, 0, 2] && curPosition.y <= grid[1, 0, 3] && !gridStatus[1, 0])
+        else if (curPosition.x >= grid[1, 0, 0] && curPosition.x <= grid[1, 0, 1] && curPosition.z >= grid[1, 0, 2] && curPosition.z <= grid[1, 0, 3] && !gridStatus[1, 0])
         {
-            greyImage.transform.position = new Vector3(grid[1, 0, 4], grid[1, 0, 5], grid[1, 0, 6]);
+            greyImage.transform.position = new Vector3(grid[1, 0, 4], grid[1, 0, 6], grid[1, 0, 5]);
         }
-        else if (curPosition.x >= grid[1, 1, 0] && curPosition.x <= grid[1, 1, 1] && curPosition.y >= grid[1, 1, 2] && curPosition.y <= grid[1, 1, 3] && !gridStatus[1, 1])
+        else if (curPosition.x >= grid[1, 1, 0] && curPosition.x <= grid[1, 1, 1] && curPosition.z >= grid[1, 1, 2] && curPosition.z <= grid[1, 1, 3] && !gridStatus[1, 1])
         {
-            greyImage.transform.position = new Vector3(grid[1, 1, 4], grid[1, 1, 5], grid[1, 1, 6]);
+            greyImage.transform.position = new Vector3(grid[1, 1, 4], grid[1, 1, 6], grid[1, 1, 5]);
         }
-        else if (curPosition.x >= grid[1, 2, 0] && curPosition.x <= grid[1, 2, 1] && curPosition.y >= grid[1, 2, 2] && curPosition.y <= grid[1, 2, 3] && !gridStatus[1, 2])
+        else if (curPosition.x >= grid[1, 2, 0] && curPosition.x <= grid[1, 2, 1] && curPosition.z >= grid[1, 2, 2] && curPosition.z <= grid[1, 2, 3] && !gridStatus[1, 2])
         {
-            greyImage.transform.position = new Vector3(grid[1, 2, 4], grid[1, 2, 5], grid[1, 2, 6]);
+            greyImage.transform.position = new Vector3(grid[1, 2, 4], grid[1, 2, 6], grid[1, 2, 5]);
         }
-        else if (curPosition.x >= grid[1, 3, 0] && curPosition.x <= grid[1, 3, 1] && curPosition.y >= grid[1, 3, 2] && curPosition.y <= grid[1, 3, 3] && !gridStatus[1, 3])
+        else if (curPosition.x >= grid[1, 3, 0] && curPosition.x <= grid[1, 3, 1] && curPosition.z >= grid[1, 3, 2] && curPosition.z <= grid[1, 3, 3] && !gridStatus[1, 3])
         {
-            greyImage.transform.position = new Vector3(grid[1, 3, 4], grid[1, 3, 5], grid[1, 3, 6]);
+            greyImage.transform.position = new Vector3(grid[1, 3, 4], grid[1, 3, 6], grid[1, 3, 5]);
         }
-        else if (curPosition.x >= grid[2, 0, 0] && curPosition.x <= grid[2, 0, 1] && curPosition.y >= grid[2, 0, 2] && curPosition.y <= grid[2, 0, 3] && !gridStatus[2, 0])
+        else if (curPosition.x >= grid[2, 0, 0] && curPosition.x <= grid[2, 0, 1] && curPosition.z >= grid[2, 0, 2] && curPosition.z <= grid[2, 0, 3] && !gridStatus[2, 0])
         {
-            greyImage.transform.position = new Vector3(grid[2, 0, 4], grid[2, 0, 5], grid[2, 0, 6]);
+            greyImage.transform.position = new Vector3(grid[2, 0, 4], grid[2, 0, 6], grid[2, 0, 5]);
         }
-        else if (curPosition.x >= grid[2, 1, 0] && curPosition.x <= grid[2, 1, 1] && curPosition.y >= grid[2, 1, 2] && curPosition.y <= grid[2, 1, 3] && !gridStatus[2, 1])
+        else if (curPosition.x >= grid[2, 1, 0] && curPosition.x <= grid[2, 1, 1] && curPosition.z >= grid[2, 1, 2] && curPosition.z <= grid[2, 1, 3] && !gridStatus[2, 1])
         {
-            greyImage.transform.position = new Vector3(grid[2, 1, 4], grid[2, 1, 5], grid[2, 1, 6]);
+            greyImage.transform.position = new Vector3(grid[2, 1, 4], grid[2, 1, 6], grid[2, 1, 5]);
         }
-        else if (curPosition.x >= grid[2, 2, 0] && curPosition.x <= grid[2, 2, 1] && curPosition.y >= grid[2, 2, 2] && curPosition.y <= grid[2, 2, 3] && !gridStatus[2, 2])
+        else if (curPosition.x >= grid[2, 2, 0] && curPosition.x <= grid[2, 2, 1] && curPosition.z >= grid[2, 2, 2] && curPosition.z <= grid[2, 2, 3] && !gridStatus[2, 2])
         {
-            greyImage.transform.position = new Vector3(grid[2, 2, 4], grid[2, 2, 5], grid[2, 2, 6]);
+            greyImage.transform.position = new Vector3(grid[2, 2, 4], grid[2, 2, 6], grid[2, 2, 5]);
         }
-        else if (curPosition.x >= grid[2, 3, 0] && curPosition.x <= grid[2, 3, 1] && curPosition.y >= grid[2, 3, 2] && curPosition.y <= grid[2, 3, 3] && !gridStatus[2, 3])
+        else if (curPosition.x >= grid[2, 3, 0] && curPosition.x <= grid[2, 3, 1] && curPosition.z >= grid[2, 3, 2] && curPosition.z <= grid[2, 3, 3] && !gridStatus[2, 3])
         {
-            greyImage.transform.position = new Vector3(grid[2, 3, 4], grid[2, 3, 5], grid[2, 3, 6]);
+            greyImage.transform.position = new Vector3(grid[2, 3, 4], grid[2, 3, 6], grid[2, 3, 5]);
         }
-        else if (curPosition.x >= grid[3, 0, 0] && curPosition.x <= grid[3, 0, 1] && curPosition.y >= grid[3, 0, 2] && curPosition.y <= grid[3, 0, 3] && !gridStatus[3, 0])
+        else if (curPosition.x >= grid[3, 0, 0] && curPosition.x <= grid[3, 0, 1] && curPosition.z >= grid[3, 0, 2] && curPosition.z <= grid[3, 0, 3] && !gridStatus[3, 0])
         {
-            greyImage.transform.position = new Vector3(grid[3, 0, 4], grid[3, 0, 5], grid[3, 0, 6]);
+            greyImage.transform.position = new Vector3(grid[3, 0, 4], grid[3, 0, 6], grid[3, 0, 5]);
         }
-        else if (curPosition.x >= grid[3, 1, 0] && curPosition.x <= grid[3, 1, 1] && curPosition.y >= grid[3, 1, 2] && curPosition.y <= grid[3, 1, 3] && !gridStatus[3, 1])
+        else if (curPosition.x >= grid[3, 1, 0] && curPosition.x <= grid[3, 1, 1] && curPosition.z >= grid[3, 1, 2] && curPosition.z <= grid[3, 1, 3] && !gridStatus[3, 1])
         {
-            greyImage.transform.position = new Vector3(grid[3, 1, 4], grid[3, 1, 5], grid[3, 1, 6]);
+            greyImage.transform.position = new Vector3(grid[3, 1, 4], grid[3, 1, 6], grid[3, 1, 5]);
         }
-        else if (curPosition.x >= grid[3, 2, 0] && curPosition.x <= grid[3, 2, 1] && curPosition.y >= grid[3, 2, 2] && curPosition.y <= grid[3, 2, 3] && !gridStatus[3, 2])
+        else if (curPosition.x >= grid[3, 2, 0] && curPosition.x <= grid[3, 2, 1] && curPosition.z >= grid[3, 2, 2] && curPosition.z <= grid[3, 2, 3] && !gridStatus[3, 2])
         {
-            greyImage.transform.position = new Vector3(grid[3, 2, 4], grid[3, 2, 5], grid[3, 2, 6]);
+            greyImage.transform.position = new Vector3(grid[3, 2, 4], grid[3, 2, 6], grid[3, 2, 5]);
         }
-        else if (curPosition.x >= grid[3, 3, 0] && curPosition.x <= grid[3, 3, 1] && curPosition.y >= grid[3, 3, 2] && curPosition.y <= grid[3, 3, 3] && !gridStatus[3, 3])
+        else if (curPosition.x >= grid[3, 3, 0] && curPosition.x <= grid[3, 3, 1] && curPosition.z >= grid[3, 3, 2] && curPosition.z <= grid[3, 3, 3] && !gridStatus[3, 3])
         {
-            greyImage.transform.position = new Vector3(grid[3, 3, 4], grid[3, 3, 5], grid[3, 3, 6]);
+            greyImage.transform.position = new Vector3(grid[3, 3, 4], grid[3, 3, 6], grid[3, 3, 5]);
         }
         else
         {

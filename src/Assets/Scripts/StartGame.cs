@@ -57,6 +57,11 @@ public class StartGame : MonoBehaviour {
             Debug.Log("10:16");
             aspectRatio = "10x16";
         }
+        else
+        {
+            Debug.Log("9:16");
+            aspectRatio = "9x16";
+        }
 
         mainCanvas.GetComponent<GameData>().LoadScene("game" + aspectRatio);
     }

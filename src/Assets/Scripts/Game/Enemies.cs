@@ -99,7 +99,7 @@ public class Enemies : MonoBehaviour {
 			if (Time.time > nextEnemy [0] && levelEnemies.Length > enemyCount) {
 				type = levelEnemies [enemyCount];
 				nextEnemy [0] = Time.time + enemyRate [0];
-				column = (int)(Random.Range (0f, 0.4f) * 10f);
+				column = Random.Range (0, 4);
 				position = new Vector3(grid[column,0],grid[column,1],grid[column,2]);
 				if (column == 0) {enemiesFirst[enemiesIndex[column]] = Instantiate(enemyBlock[type], position, Quaternion.identity, environment); enemiesFirst[enemiesIndex[column]].transform.rotation = Quaternion.Euler(0f, 180f, 0f); enemiesFirst[enemiesIndex[column]].GetComponent<Enemy>().enemyColumn = column;}
 				if (column == 1) {enemiesSecond[enemiesIndex[column]] = Instantiate(enemyBlock[type], position, Quaternion.identity, environment); enemiesSecond[enemiesIndex[column]].transform.rotation = Quaternion.Euler(0f, 180f, 0f); enemiesSecond[enemiesIndex[column]].GetComponent<Enemy>().enemyColumn = column;}

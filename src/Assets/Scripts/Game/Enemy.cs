@@ -124,11 +124,12 @@ public class Enemy : MonoBehaviour {
 				moveStatus = true;
 			}
 			if(rightPanel.GetComponent<UnitsPanel>().unitsIndex[enemyColumn] > 0) {
+				bool standing = !enemyStatus;
 				for (int a = 0; a < unitsColumn.Length; a++) {
 					if (unitsColumn [a] != null) {
 						if (transform.position.z - unitsColumn [a].transform.position.z > 0) {
 							if (transform.position.z - unitsColumn [a].transform.position.z <= 0.6f) {
-								if (Time.time > nextAttack && enemyStatus == false) {
+								if (Time.time > nextAttack && standing) {
 									nextAttack = Time.time + attackRate;
 									unitsColumn [a].GetComponent<Unit> ().health = unitsColumn [a].GetComponent<Unit> ().health - 10;
 								}

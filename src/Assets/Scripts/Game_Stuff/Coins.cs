@@ -67,7 +67,8 @@ public class Coins : MonoBehaviour {
                 currentTime = Time.time;
             }
 
-            pauseTimer = Time.time - currentTime;
+            pauseTimer += Time.time - currentTime;
+            currentTime = Time.time;
         }
         if (status) {
             if (GetComponent<SpriteRenderer>().color.a < 1) {

@@ -11,7 +11,7 @@ public class ButtonsUpgrade : MonoBehaviour {
         unitsUpgradeCost;
 
     void Start() {
-        PlayerPrefs.SetInt("unit1", 1);
+        PlayerPrefs.SetInt("unit1", Mathf.Max(1, PlayerPrefs.GetInt("unit1")));
 
         unitsUpgradeCost = GetComponent<GameValues>().unitsUpgradeCost;
     }

@@ -20,7 +20,7 @@ public class Game : MonoBehaviour {
 
 	private Scene m_Scene;
 	private string sceneName;
-	private string aspectRatio_string;
+	private string aspectRatio_string = "9x16";
 	public void PurchaseManager_OnPurcahseConsumable(PurchaseEventArgs args) {
 		m_Scene = UnityEngine.SceneManagement.SceneManager.GetActiveScene();
 		sceneName = m_Scene.name;

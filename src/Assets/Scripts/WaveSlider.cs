@@ -28,6 +28,7 @@ public class WaveSlider : MonoBehaviour
         mySlider = GetComponent<Slider>();
         Debug.Log("Active slider");
         timer = Time.deltaTime;
+        pausedTimer = 0;
         waveSliderText.SetActive(true);
     }
     // Update is called once per frame
