@@ -33,8 +33,8 @@ public class Swiper : MonoBehaviour {
                 }
                 else if ( touch.phase == TouchPhase.Moved )
                 {
-                    float deltaX = initTouch.position.x - touch.position.x * 2f;
-                    float deltaY = initTouch.position.y - touch.position.y * 2f;
+                    float deltaX = (initTouch.position.x - touch.position.x) * 2f;
+                    float deltaY = (initTouch.position.y - touch.position.y) * 2f;
                     moveX = deltaX * rotSpeed * dir * 0.3f;
                     moveZ = deltaY * rotSpeed * dir * 0.3f;
 
