@@ -27,8 +27,8 @@ public class Helper : MonoBehaviour {
 	public int counter = 1;
 	public GameObject pointer;
 
-	private float attackRate = 0.01f;
-	private float nextAttack;
+	private float pointerStepRate = 0.01f;
+	private float nextPointerStep;
 	private bool pointerSet;
 	private bool pointerUp = true;
 	private float topValue;
@@ -144,9 +144,9 @@ public class Helper : MonoBehaviour {
 		
 	void Update () 
 	{
-		if (pointerSet && Time.time > nextAttack) 
+		if (pointerSet && Time.time > nextPointerStep) 
 		{
-			nextAttack = Time.time + attackRate;
+			nextPointerStep = Time.time + pointerStepRate;
 
 			if(stepUp)
 			{

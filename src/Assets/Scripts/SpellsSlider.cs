@@ -21,7 +21,7 @@ public class SpellsSlider : MonoBehaviour {
     int activeSpell;
     int spellLevel;
 
-    private float num = 3f;
+    private float spellTime = 3f;
 
     Slider mySlider;
 
@@ -39,7 +39,7 @@ public class SpellsSlider : MonoBehaviour {
         spellLevel = PlayerPrefs.GetInt("spell_" + activeSpell + "_level");
         Debug.Log("spellLevel - " + spellLevel);
 
-        num = gameRules.GetComponent<GameRules>().spellsTime[activeSpell - 1, spellLevel - 1];
+        spellTime = gameRules.GetComponent<GameRules>().spellsTime[activeSpell - 1, spellLevel - 1];
 
         mySlider = GetComponent<Slider>();
 
@@ -56,9 +56,9 @@ public class SpellsSlider : MonoBehaviour {
     IEnumerator SliderAnim()
     {
         mySlider.DOValue(1f, 0).SetEase(Ease.Linear);
-        mySlider.DOValue(0f, num).SetEase(Ease.Linear);                                              // animation
+        mySlider.DOValue(0f, spellTime).SetEase(Ease.Linear);                                              // animation
 
-        yield return new WaitForSeconds(num);
+        yield return new WaitForSeconds(spellTime);
 
         if (mySlider.value == 0f)                                                                
         {
@@ -80,7 +80,7 @@ public class SpellsSlider : MonoBehaviour {
         if (_showSeconds)                                                                               // timer in center of slider
         {
             timer += Time.deltaTime;
-            int sec = System.Convert.ToInt32(num - timer % 60);
+            int sec = System.Convert.ToInt32(spellTime - timer % 60);
             if (sec != 0)
             {
                 spellSliderText.GetComponent<Text>().text = sec.ToString() + " s";                  // set timer in spell slider

@@ -15,7 +15,7 @@ public class WaveSlider : MonoBehaviour
     public bool isPaused;
     private Slider mySlider;
     private float pausedTimer = 0;
-    float num = 3;
+    float waveTime = 3;
     // Use this for initialization
     void Start()
     {
@@ -24,7 +24,7 @@ public class WaveSlider : MonoBehaviour
 
     public void ActiveSlider(int nextWave)
     {
-        num = nextWave;
+        waveTime = nextWave;
         mySlider = GetComponent<Slider>();
         Debug.Log("Active slider");
         timer = Time.deltaTime;
@@ -39,11 +39,11 @@ public class WaveSlider : MonoBehaviour
             if (!isPaused)
             {
                 timer += Time.deltaTime;
-                mySlider.value = (num - timer) / (num - pausedTimer);
-                int localWave = System.Convert.ToInt32((num - timer % 60));
-                if (localWave != 0)
+                mySlider.value = (waveTime - timer) / (waveTime - pausedTimer);
+                int sec = System.Convert.ToInt32(waveTime - timer % 60);
+                if (sec != 0)
                 {
-                    waveSliderText.GetComponent<Text>().text = localWave.ToString() + " s";
+                    waveSliderText.GetComponent<Text>().text = sec.ToString() + " s";
                 }
                 else
                 {
@@ -56,7 +56,7 @@ public class WaveSlider : MonoBehaviour
             {
                 pausedTimer += Time.deltaTime;
                 timer += Time.deltaTime;
-                num += Time.deltaTime;
+                waveTime += Time.deltaTime;
             }
         }
     }

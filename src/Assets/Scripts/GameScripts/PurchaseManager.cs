@@ -191,7 +191,7 @@ public class PurchaseManager : MonoBehaviour, IStoreListener
     /// <param name="args"></param>
     protected virtual void OnSuccessC(PurchaseEventArgs args)
     {
-        GetComponent<Game>().PurchaseManager_OnPurcahseConsumable(args);        // Проверка и запись покупки в игре
+        GetComponent<Game>().PurchaseManager_OnPurchaseConsumable(args);        // Проверка и запись покупки в игре
         Debug.Log(C_PRODUCTS[currentProductIndex] + " Buyed!");          
     }
 

@@ -11,8 +11,8 @@ public class LevelsControl : MonoBehaviour
     public Camera cam;
     public GameObject mainCanvas;
 
-    private float nextAttack;
-    private float attackRate = 0.01f;
+    private float nextPointerStep;
+    private float pointerStepRate = 0.01f;
     private int level;
     private int currentLevel;
     private int pointerLevel;
@@ -164,8 +164,8 @@ public class LevelsControl : MonoBehaviour
     void Update()
     {
 
-        if (Time.time > nextAttack) {
-            nextAttack = Time.time + attackRate;
+        if (Time.time > nextPointerStep) {
+            nextPointerStep = Time.time + pointerStepRate;
 
             pointerLevel = PlayerPrefs.GetInt("pointerLevel");
 
