@@ -78,7 +78,7 @@ public class Helper : MonoBehaviour {
 				playerFields.GetComponent<Player>().warClick = false;
 			}
 
-			helperText.GetComponent<Text> ().text = localization.GetComponent<Localization> ().translations [language, 0];
+			helperText.text = localization.GetComponent<Localization> ().translations [language, 0];
 			break;
 		case "helper_game":
 			if(gameRules != null)
@@ -88,7 +88,7 @@ public class Helper : MonoBehaviour {
 			}
 
 			ConfigureHelper ();
-			helperText.GetComponent<Text> ().text = localization.GetComponent<Localization> ().translations [language, 70];
+			helperText.text = localization.GetComponent<Localization> ().translations [language, 70];
 			break;
 		case "monster": 
 			if (gameRules != null)
@@ -98,7 +98,7 @@ public class Helper : MonoBehaviour {
 
 			waveTimer.GetComponent<WaveSlider>().isPaused = true;
 
-			helperText.GetComponent<Text> ().text = localization.GetComponent<Localization> ().translations [language, 12];
+			helperText.text = localization.GetComponent<Localization> ().translations [language, 12];
 			ConfigureHelper ();
 			break;
 		case "coins":
@@ -109,7 +109,7 @@ public class Helper : MonoBehaviour {
 
 			waveTimer.GetComponent<WaveSlider>().isPaused = true;
 
-			helperText.GetComponent<Text> ().text = localization.GetComponent<Localization> ().translations [language, 13];
+			helperText.text = localization.GetComponent<Localization> ().translations [language, 13];
 			ConfigureHelper ();
 			break;
 		case "touches":
@@ -121,7 +121,7 @@ public class Helper : MonoBehaviour {
 
 			waveTimer.GetComponent<WaveSlider>().isPaused = true;
 			
-			helperText.GetComponent<Text> ().text = localization.GetComponent<Localization> ().translations [language, 14];
+			helperText.text = localization.GetComponent<Localization> ().translations [language, 14];
 			ConfigureHelper ();
 			break;
 		}
@@ -254,29 +254,29 @@ public class Helper : MonoBehaviour {
 			
 			switch (counter) {
 			case 1:
-				helperText.GetComponent<Text> ().text = localization.GetComponent<Localization> ().translations [language, 56];
+				helperText.text = localization.GetComponent<Localization> ().translations [language, 56];
 				break;
 			case 2:
-				helperText.GetComponent<Text> ().text = localization.GetComponent<Localization> ().translations [language, 57];
+				helperText.text = localization.GetComponent<Localization> ().translations [language, 57];
 				break;
 			case 3:
-				helperText.GetComponent<Text> ().text = localization.GetComponent<Localization> ().translations [language, 58];
+				helperText.text = localization.GetComponent<Localization> ().translations [language, 58];
 				break;
 			case 4:
-				helperText.GetComponent<Text> ().text = localization.GetComponent<Localization> ().translations [language, 59];
+				helperText.text = localization.GetComponent<Localization> ().translations [language, 59];
 				break;
 			case 5:
-				helperText.GetComponent<Text> ().text = localization.GetComponent<Localization> ().translations [language, 60];
+				helperText.text = localization.GetComponent<Localization> ().translations [language, 60];
 				break;
 			case 6:
-				helperText.GetComponent<Text> ().text = localization.GetComponent<Localization> ().translations [language, 61];
+				helperText.text = localization.GetComponent<Localization> ().translations [language, 61];
 				break;
 			case 7:
-				helperText.GetComponent<Text> ().text = localization.GetComponent<Localization> ().translations [language, 62];
+				helperText.text = localization.GetComponent<Localization> ().translations [language, 62];
 				playerFields.GetComponent<PlayerMenus> ().UpdateCoins (500);
 				break;
 			case 8:
-				helperText.GetComponent<Text> ().text = localization.GetComponent<Localization> ().translations [language, 63];
+				helperText.text = localization.GetComponent<Localization> ().translations [language, 63];
 				break;
 			case 9:
 				arrow_coins.SetActive (true);
@@ -293,7 +293,7 @@ public class Helper : MonoBehaviour {
 				moveY2 = arrow_coins.GetComponent<HelperArrow> ().moveY2;
 				moveZ2 = arrow_coins.GetComponent<HelperArrow> ().moveZ2;
 
-				helperText.GetComponent<Text> ().text = localization.GetComponent<Localization> ().translations [language, 1];
+				helperText.text = localization.GetComponent<Localization> ().translations [language, 1];
 				pointerSet = arrow_coins.GetComponent<HelperArrow> ().pointerSet;
 				Debug.Log ("pointerSet - " + pointerSet);
 				break;
@@ -313,7 +313,7 @@ public class Helper : MonoBehaviour {
 				moveY2 = arrow_gems.GetComponent<HelperArrow> ().moveY2;
 				moveZ2 = arrow_gems.GetComponent<HelperArrow> ().moveZ2;
 
-				helperText.GetComponent<Text> ().text = localization.GetComponent<Localization> ().translations [language, 2];
+				helperText.text = localization.GetComponent<Localization> ().translations [language, 2];
 				pointerSet = arrow_gems.GetComponent<HelperArrow>().pointerSet;
 				break;
 			case 11: 
@@ -332,7 +332,7 @@ public class Helper : MonoBehaviour {
 				moveY2 = arrow_experience.GetComponent<HelperArrow> ().moveY2;
 				moveZ2 = arrow_experience.GetComponent<HelperArrow> ().moveZ2;
 
-				helperText.GetComponent<Text> ().text = localization.GetComponent<Localization> ().translations [language, 3];
+				helperText.text = localization.GetComponent<Localization> ().translations [language, 3];
 				pointerSet = arrow_experience.GetComponent<HelperArrow>().pointerSet;
 				break;
 			case 12: 
@@ -352,24 +352,24 @@ public class Helper : MonoBehaviour {
 				moveY2 = arrow_spells.GetComponent<HelperArrow> ().moveY2;
 				moveZ2 = arrow_spells.GetComponent<HelperArrow> ().moveZ2;
 
-				helperText.GetComponent<Text> ().text = localization.GetComponent<Localization> ().translations [language, 64];
+				helperText.text = localization.GetComponent<Localization> ().translations [language, 64];
 				pointerSet = arrow_spells.GetComponent<HelperArrow>().pointerSet;
 				break;
 			case 13: 
-				helperText.GetComponent<Text> ().text = localization.GetComponent<Localization> ().translations [language, 65];
+				helperText.text = localization.GetComponent<Localization> ().translations [language, 65];
 				break;
 			case 14:
-				helperText.GetComponent<Text> ().text = localization.GetComponent<Localization> ().translations [language, 66];
+				helperText.text = localization.GetComponent<Localization> ().translations [language, 66];
 				break;
 			case 15:
 				arrow_spells.SetActive (false);
-				helperText.GetComponent<Text> ().text = localization.GetComponent<Localization> ().translations [language, 67];
+				helperText.text = localization.GetComponent<Localization> ().translations [language, 67];
 				break;
 			case 16:
-				helperText.GetComponent<Text> ().text = localization.GetComponent<Localization> ().translations [language, 68];
+				helperText.text = localization.GetComponent<Localization> ().translations [language, 68];
 				break;
 			case 17:
-				helperText.GetComponent<Text> ().text = localization.GetComponent<Localization> ().translations [language, 69];
+				helperText.text = localization.GetComponent<Localization> ().translations [language, 69];
 				break;
 			case 18:
 				dwarf.SetActive (false);
@@ -384,7 +384,7 @@ public class Helper : MonoBehaviour {
 		{
 			switch (counter) {
 			case 1:
-				helperText.GetComponent<Text> ().text = localization.GetComponent<Localization> ().translations [language, 73];
+				helperText.text = localization.GetComponent<Localization> ().translations [language, 73];
 				break;
 			case 2:
 				arrow_lifes.SetActive (true);
@@ -400,11 +400,11 @@ public class Helper : MonoBehaviour {
 				moveY2 = 0.0027f;
 				moveZ2 = 0.00405f;
 
-				helperText.GetComponent<Text> ().text = localization.GetComponent<Localization> ().translations [language, 4];
+				helperText.text = localization.GetComponent<Localization> ().translations [language, 4];
 				pointerSet = true;
 				break;
 			case 3:
-				helperText.GetComponent<Text> ().text = localization.GetComponent<Localization> ().translations [language, 71];
+				helperText.text = localization.GetComponent<Localization> ().translations [language, 71];
 				break;
 			case 4:
 				arrow_lifes.SetActive (false);
@@ -422,19 +422,19 @@ public class Helper : MonoBehaviour {
 				moveY2 = 0.00122f;
 				moveZ2 = 0.00372f;
 
-				helperText.GetComponent<Text> ().text = localization.GetComponent<Localization> ().translations [language, 5];
+				helperText.text = localization.GetComponent<Localization> ().translations [language, 5];
 				pointerSet = true;
 				break;
 			case 5:
-				helperText.GetComponent<Text> ().text = localization.GetComponent<Localization> ().translations [language, 74];
+				helperText.text = localization.GetComponent<Localization> ().translations [language, 74];
 				break;
 			case 6:
 				arrow_touches.SetActive (false);
-				helperText.GetComponent<Text> ().text = localization.GetComponent<Localization> ().translations [language, 72];
+				helperText.text = localization.GetComponent<Localization> ().translations [language, 72];
 				pointerSet = false;
 				break;
 			case 7:
-				helperText.GetComponent<Text> ().text = localization.GetComponent<Localization> ().translations [language, 6];
+				helperText.text = localization.GetComponent<Localization> ().translations [language, 6];
 				break;
 			case 8:
 				dwarf.SetActive (false);

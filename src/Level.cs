@@ -68,7 +68,7 @@ public class Level : MonoBehaviour
 			playerFields.GetComponent<PlayerMenus> ().levelField.GetComponent<Text> ().text = level.ToString ();
 
 			pointer.transform.position = new Vector3 (transform.position.x, transform.position.y + 0.6695f, transform.position.z);
-			allotment.transform.position = new Vector3 (transform.position.x, transform.position.y, transform.position.z);
+			allotment.transform.position = transform.position;
 
 			allotment.transform.rotation = Quaternion.Euler (0, levelsControl.GetComponent<LevelsControl> ().levels [PlayerPrefs.GetInt ("pointerLevel") - 1].transform.eulerAngles.y, 0);
 		}

@@ -61,14 +61,8 @@ public class PinchZoom : MonoBehaviour {
                 }
                 else if (touch.phase == TouchPhase.Moved)
                 {
-					float moveXfn;
-					float moveYfn;
-					
-					moveXfn = (initTouch.position.x - touch.position.x);
-					moveYfn = (initTouch.position.y - touch.position.y);
-					
-					moveX = moveXfn*-0.001f;
-					moveZ = moveYfn*-0.001f;
+					moveX = (initTouch.position.x - touch.position.x)*-0.001f;
+					moveZ = (initTouch.position.y - touch.position.y)*-0.001f;
 					
 					Debug.Log("moveX - "+moveX);
 					Debug.Log("moveZ - "+moveZ);

@@ -115,7 +115,7 @@ public class GameData : MonoBehaviour
         Debug.Log("LoadWindow.Length - " + LoadWindow.Length);
         Debug.Log("localization.Length - " + localization.Length);
 
-        Debug.Log("loadingSlider)", loadingSlider[screenType]);
+        Debug.Log("loadingSlider", loadingSlider[screenType]);
     }
 
     public void LoadLevels()

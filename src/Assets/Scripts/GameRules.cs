@@ -291,7 +291,7 @@ public class GameRules : MonoBehaviour
                     comboFirst.SetActive(true);
                     comboSecond.SetActive(true);
 
-                    comboValue = Mathf.RoundToInt((comboCount - comboCount % 10) / 10) % 10;
+                    comboValue = comboCount / 10 % 10;
                     comboSecond.GetComponent<SpriteRenderer>().sprite = comboNumbers[comboCount % 10];
                     comboFirst.GetComponent<SpriteRenderer>().sprite = comboNumbers[comboValue];
                 }

@@ -72,9 +72,7 @@ public class SpellsSlider : MonoBehaviour {
 
         if (_isLoadingBar)                                                                              // timer of slider
         {
-            float a = (mySlider.value * 100) ;
-            int i = (int)(a);
-            perText.text = i.ToString() + "%";
+            perText.text = (int)(mySlider.value * 100) + "%";
         }
 
         if (_showSeconds)                                                                               // timer in center of slider

@@ -36,11 +36,11 @@ public class UnitPanel : MonoBehaviour
         gridStatus = rightPanel.GetComponent<UnitsPanel>().gridStatus;
         unitsCost = rightPanel.GetComponent<UnitsPanel>().unitsCost;
         type = GetComponent<Unit>().type;
-        greyImage = Instantiate(greyBlock, new Vector3(transform.position.x, transform.position.y, transform.position.z), Quaternion.identity);
+        greyImage = Instantiate(greyBlock, transform.position, Quaternion.identity);
         greyImage.transform.rotation = Quaternion.LookRotation(new Vector3(0f, 180, -180));
         greyImage.transform.localScale = new Vector3(0.3f, 0.3f, 0.3f);
         greyImage.SetActive(false);
-        greyImageBase = Instantiate(greyBlock, new Vector3(transform.position.x, transform.position.y, transform.position.z), Quaternion.identity);
+        greyImageBase = Instantiate(greyBlock, transform.position, Quaternion.identity);
         greyImageBase.transform.rotation = Quaternion.LookRotation(new Vector3(0f, 180, -180));
         greyImageBase.transform.localScale = new Vector3(0.3f, 0.3f, 0.3f);
         greyImageBase.SetActive(false);

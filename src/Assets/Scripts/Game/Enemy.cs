@@ -236,7 +236,7 @@ public class Enemy : MonoBehaviour {
 		popupMenu = gameRules.GetComponent<GameRules> ().popupMenu;
 		if (popupMenu == false && spellActive == false && touches > 0) {
 			enemies.GetComponent<Enemies> ().damageColorBase = true;
-			GetDamage (player.GetComponent<Player> ().playerTouchForce [Mathf.FloorToInt (PlayerPrefs.GetInt ("playerLevel") / 10)]);
+			GetDamage (player.GetComponent<Player> ().playerTouchForce [PlayerPrefs.GetInt ("playerLevel") / 10]);
 			if (PlayerPrefs.GetInt ("sound") == 1) {
 				AudioSource[] audioSources;
 				audioSources = GetComponents <AudioSource> ();

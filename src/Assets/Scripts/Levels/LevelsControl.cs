@@ -145,16 +145,16 @@ public class LevelsControl : MonoBehaviour
             level = PlayerPrefs.GetInt("level");
             levelPosition = levels[currentLevel - 1].transform.position;
             PlayerPrefs.SetInt("pointerLevel", currentLevel);
-            pointer.transform.position = new Vector3(levelPosition.x, levelPosition.y, levelPosition.z);
-            allotment.transform.position = new Vector3(levelPosition.x, levelPosition.y, levelPosition.z);
+            pointer.transform.position = levelPosition;
+            allotment.transform.position = levelPosition;
             allotment.transform.rotation = Quaternion.Euler(0,levels[PlayerPrefs.GetInt("pointerLevel") - 1].transform.eulerAngles.y,0);
             cam.transform.position = new Vector3(cameraPosition[currentLevel - 1, 0], cameraPosition[currentLevel - 1, 1], cameraPosition[currentLevel - 1, 2]);
         } else {
             
             levelPosition = levels[level - 1].transform.position;
             PlayerPrefs.SetInt("pointerLevel", level);
-            pointer.transform.position = new Vector3(levelPosition.x, levelPosition.y, levelPosition.z);
-            allotment.transform.position = new Vector3(levelPosition.x, levelPosition.y, levelPosition.z);
+            pointer.transform.position = levelPosition;
+            allotment.transform.position = levelPosition;
             allotment.transform.rotation = Quaternion.Euler(0,levels[PlayerPrefs.GetInt("pointerLevel") - 1].transform.eulerAngles.y,0);
             cam.transform.position = new Vector3(cameraPosition[level - 1, 0], cameraPosition[level - 1, 1], cameraPosition[level - 1, 2]);
         }

@@ -17,7 +17,7 @@ public class ButtonsUpgrade : MonoBehaviour {
     }
 
     void OnMouseDown() {
-        Debug.Log("gameObject name - " + this.gameObject.name);
+        Debug.Log("gameObject name - " + gameObject.name);
 
         switch (gameObject.name) {
             // Unit 1

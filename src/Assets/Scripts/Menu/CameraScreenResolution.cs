@@ -9,7 +9,7 @@ public class CameraScreenResolution: MonoBehaviour {
         int divider = 30;
 
         float aspectRatio = aspectWidth/aspectHeight;
-        float screenRatio = (float)Screen.width/(float)Screen.height;
+        float screenRatio = (float)Screen.width/Screen.height;
 
         if (sceneName == "game") {
             if (aspectRatio == 9f/16f) {

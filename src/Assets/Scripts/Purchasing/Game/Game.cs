@@ -63,7 +63,7 @@ public class Game : MonoBehaviour {
 				playerFields.GetComponent<PlayerMenus>().UpdateGemsMenu(130);  
 			}
 		}
-		Debug.Log (string.Format("You purchase: {0} - Consumable", new object[] { args.purchasedProduct.definition.id }));
+		Debug.Log (string.Format("You purchase: {0} - Consumable", args.purchasedProduct.definition.id));
 	}
 
 	private void PurchaseManager_OnPurchaseNonConsumable(PurchaseEventArgs args) {
