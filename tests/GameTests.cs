@@ -3,7 +3,7 @@ using UnityEngine.Purchasing;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// The battle (scene "game"), jobs 10-19, played from the start through the example's commands.
+// The battle (scene "game"), played from the start through the example's commands.
 public class GameTests
 {
     const string Fresh = "helper=1 level=1 currentLevel=1 touches=100 ";
@@ -31,7 +31,7 @@ public class GameTests
     static float Scale(string path) => Play.Obj(path).transform.localScale.x;
 
     [Fact]
-    public void Job10_FirstBattleTourThenReadyGoAndWaveTimer()
+    public void FirstBattleTourThenReadyGoAndWaveTimer()
     {
         Battle("", "helper_monster=1 ");
         Play.Do("wait 0.5");
@@ -62,7 +62,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job11_EnemiesMarchByLevelDataTakeLifesAndLose()
+    public void EnemiesMarchByLevelDataTakeLifesAndLose()
     {
         Battle("", "helper_game=1 helper_coins=1 ");
         Play.Do("wait 4");
@@ -96,7 +96,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job12_TappingEnemiesSpendsClicksThenTouchesHelperAndBuyTouches()
+    public void TappingEnemiesSpendsClicksThenTouchesHelperAndBuyTouches()
     {
         Battle("touches=2 coins=60");
         Play.Do("wait 4", "tap " + Enemy0);
@@ -123,7 +123,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job12_NoTouchesHelperWithoutTheCoinsToBuyClicks()
+    public void NoTouchesHelperWithoutTheCoinsToBuyClicks()
     {
         Battle("touches=1 coins=0");
         Play.Do("wait 4", "tap " + Enemy0, "wait 1");
@@ -135,7 +135,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job13_KillsDropCoinsGiveExperienceAndCombos()
+    public void KillsDropCoinsGiveExperienceAndCombos()
     {
         Battle("level=6 playerLevel=100");
         KillAsTheyCome(0, 1);                              // type 2: 60 health, 3 coins, 10 experience
@@ -159,7 +159,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job14_CollectingCoinsAndGems()
+    public void CollectingCoinsAndGems()
     {
         Battle("playerLevel=100 coins=0 gems=0", "helper_game=1 helper_monster=1 ");
         Play.Do("wait 4");
@@ -185,7 +185,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job15_UnitsDraggedOntoTheGridPaidAndBolts()
+    public void UnitsDraggedOntoTheGridPaidAndBolts()
     {
         Battle("level=91 currentLevel=91 coins=230");
         Play.Do("wait 3.1");
@@ -216,7 +216,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job15_EnemiesStopAtAUnitWearItDownAndTheMeleeUnitKills()
+    public void EnemiesStopAtAUnitWearItDownAndTheMeleeUnitKills()
     {
         Battle("coins=120");
         Play.Do("wait 3.1");
@@ -233,7 +233,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job16_SpellsInBattle()
+    public void SpellsInBattle()
     {
         Battle("spell_1=1 spell_1_level=1 coins=100");
         Play.Do("wait 8");
@@ -256,7 +256,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job16_ASecondSpellWhileOneRunsHurtsToo()
+    public void ASecondSpellWhileOneRunsHurtsToo()
     {
         Battle("level=91 currentLevel=91 spell_1=1 spell_1_level=1 spell_2=2 spell_2_level=1 coins=130");
         Play.Do("wait 8", "tap Spells Panel/Spell 1", "wait 1", "tap Spells Panel/Spell 2");
@@ -267,7 +267,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job17_WinCountsStarsSavesProgressAndLoadsTheNextLevel()
+    public void WinCountsStarsSavesProgressAndLoadsTheNextLevel()
     {
         Battle("playerLevel=100");
         KillAsTheyCome(0, 1);
@@ -294,7 +294,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job17_LeavingABattleIsNoWin()
+    public void LeavingABattleIsNoWin()
     {
         Battle();
         Play.Do("wait 25", "tap Pause", "tap Pause Menu/EXIT", "wait 1");
@@ -304,7 +304,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job18_PauseAndResumeTheWaveTimer()
+    public void PauseAndResumeTheWaveTimer()
     {
         Battle("sound=1");
         Play.Do("wait 5", "tap Pause");
@@ -325,7 +325,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job19_PopupsAndSounds()
+    public void PopupsAndSounds()
     {
         Battle("sound=1 music=1 coins=0 gems=0");
         Play.Do("wait 0.1");
@@ -360,7 +360,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job11_LoseBeforeWinWhenTheLastEnemyTakesTheLastLife()
+    public void LoseBeforeWinWhenTheLastEnemyTakesTheLastLife()
     {
         Battle("playerLevel=100");
         KillAsTheyCome(0, 2);

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Jobs 8-9: the levels map, reached from the main menu's Levels button.
+// The levels map, reached from the main menu's Levels button.
 public class LevelsTests
 {
     const string M = "Main Canvas/menu9x16/";
@@ -15,10 +15,10 @@ public class LevelsTests
 
     static string Mat(string path) => Play.Get<Renderer>(path).sharedMaterial.name;
 
-    // Job 8: open levels lit, stars gold, clouds lifted, the camera and pointer at the next level;
+    // Open levels lit, stars gold, clouds lifted, the camera and pointer at the next level;
     // tapping an open level selects it, a closed one not; "Level N" loads the game at that level
     [Fact]
-    public void Job8_LevelsMap()
+    public void LevelsMap()
     {
         ToLevels("level=17 currentLevel=18 level17_stars=2");
         Assert.Equal(("active", "dark"), (Mat("Level Cube 18"), Mat("Level Cube 19")));
@@ -33,9 +33,9 @@ public class LevelsTests
         Assert.Equal(("game", 12), (SceneManager.GetActiveScene().name, Play.Pref("level")));
     }
 
-    // Job 9: a pinch changes the camera's field of view; a one-finger swipe pans the camera and the canvas
+    // A pinch changes the camera's field of view; a one-finger swipe pans the camera and the canvas
     [Fact]
-    public void Job9_PinchAndSwipe()
+    public void PinchAndSwipe()
     {
         ToLevels("");
         var cam = Camera.main;

@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 1-7: the main menu, played from the start.
+// The main menu, played from the start.
 public class MenuTests
 {
     const string M = "Main Canvas/menu9x16/", W = M + "Main Window/", F = M + "Menus/Player Fields/";
@@ -12,7 +12,7 @@ public class MenuTests
 
     static string Scene => SceneManager.GetActiveScene().name;
 
-    // Job 1: the layout made for the screen's aspect is shown, and Play loads the game scene made for it
+    // The layout made for the screen's aspect is shown, and Play loads the game scene made for it
     [Theory]
     [InlineData(1080, 1920, "9x16")]
     [InlineData(1080, 2160, "1x2")]
@@ -21,7 +21,7 @@ public class MenuTests
     [InlineData(1080, 2340, "9x19.5")]
     [InlineData(1200, 1920, "10x16")]
     [InlineData(1080, 2400, "9x16")]                    // an aspect of no range: the 9x16 layout
-    public void Job1_MenuLayoutByAspect(int width, int height, string aspect)
+    public void MenuLayoutByAspect(int width, int height, string aspect)
     {
         Play.Start("helper=1", width, height);
         Play.Do("wait 1");
@@ -32,9 +32,9 @@ public class MenuTests
         Assert.Equal("game" + aspect, Scene);
     }
 
-    // Job 2: a new player's Play starts the tour; 18 taps on the helper, 500 coins at the 7th, then it is saved
+    // A new player's Play starts the tour; 18 taps on the helper, 500 coins at the 7th, then it is saved
     [Fact]
-    public void Job2_FirstStartTour()
+    public void FirstStartTour()
     {
         Play.Start();
         Play.Do("wait 1", "tap " + W + "Play");
@@ -49,10 +49,10 @@ public class MenuTests
         Assert.Equal((1, "500", "main menu"), (Play.Pref("helper"), Play.Text(F + "Coins"), Scene));
     }
 
-    // Job 3: Levels loads "levels", whose START loads the game; the game's EXIT goes back to the menu,
+    // Levels loads "levels", whose START loads the game; the game's EXIT goes back to the menu,
     // whose Play shows the loading window, its slider and percent moving, then loads the game
     [Fact]
-    public void Job3_SceneLoadingWithProgress()
+    public void SceneLoadingWithProgress()
     {
         Play.Start("helper=1");
         Play.Do("wait 1", "tap " + W + "Levels", "wait 1");
@@ -71,10 +71,10 @@ public class MenuTests
         Assert.Equal("game9x16", Scene);
     }
 
-    // Job 4: switches save their setting (one never saved on starts OFF); music stops and starts;
+    // Switches save their setting (one never saved on starts OFF); music stops and starts;
     // language turns the texts Russian, and they stay so in the next scene
     [Fact]
-    public void Job4_SettingsSwitches()
+    public void SettingsSwitches()
     {
         Play.Start("helper=1 music=1 sound=1");
         Play.Do("wait 1", "tap " + W + "Settings", "wait 1");
@@ -92,9 +92,9 @@ public class MenuTests
         Assert.Equal("УРОВЕНЬ", Play.Text(F + "Level Caption"));
     }
 
-    // Job 4: the language switch starts from the saved language, so one tap on it from Russian gives English
+    // The language switch starts from the saved language, so one tap on it from Russian gives English
     [Fact]
-    public void Job4_TheLanguageSwitchStartsFromTheSavedLanguage()
+    public void TheLanguageSwitchStartsFromTheSavedLanguage()
     {
         Play.Start("helper=1 language=1");
         Play.Do("wait 1", "tap " + W + "Settings", "wait 1");
@@ -103,9 +103,9 @@ public class MenuTests
         Assert.Equal((0, "ON", "STORE"), (Play.Pref("language"), Play.Text(S + "Language Switch/State"), Play.Text(W + "Store")));
     }
 
-    // Job 5: spells open for coins or gems once the level allows, NO COINS / NO GEMS when short; levels up to MAX
+    // Spells open for coins or gems once the level allows, NO COINS / NO GEMS when short; levels up to MAX
     [Fact]
-    public void Job5_SpellShop()
+    public void SpellShop()
     {
         Play.Start("helper=1 currentLevel=30 coins=64200 gems=20");
         Play.Do("wait 1", "tap " + W + "Spells", "wait 1");
@@ -126,9 +126,9 @@ public class MenuTests
         Assert.False(Play.Active(Sp + "3/Enabled"));
     }
 
-    // Job 5: owned spells can be chosen, three at most: a fourth is refused with the message
+    // Owned spells can be chosen, three at most: a fourth is refused with the message
     [Fact]
-    public void Job5_ChooseThreeSpells()
+    public void ChooseThreeSpells()
     {
         Play.Start("helper=1 spell_1_level=1 spell_2_level=1 spell_3_level=1 spell_4_level=1");
         Play.Do("wait 1", "tap " + W + "Spells", "wait 1");
@@ -141,9 +141,9 @@ public class MenuTests
         Assert.Equal(4, Play.Pref("spell_2"));
     }
 
-    // Job 6: an upgrade raises its unit's level, to 10 at most, showing the cost and the unit's look
+    // An upgrade raises its unit's level, to 10 at most, showing the cost and the unit's look
     [Fact]
-    public void Job6_UnitUpgrades()
+    public void UnitUpgrades()
     {
         Play.Start("helper=1 unit1=3");
         Play.Do("wait 1", "tap " + W + "Units/Upgrade Unit2");
@@ -154,9 +154,9 @@ public class MenuTests
         Assert.Equal("unit1Types9", Play.Get<SpriteRenderer>(W + "Units/Unit 1").sprite.name);
     }
 
-    // Job 7: the store shows the app store's prices; a purchase is declined unless approved, then adds the gems
+    // The store shows the app store's prices; a purchase is declined unless approved, then adds the gems
     [Fact]
-    public void Job7_GemStore()
+    public void GemStore()
     {
         Play.Start("helper=1 gems=5");
         Play.Do("wait 1", "tap " + W + "Store", "wait 1");
