@@ -308,9 +308,9 @@ public class GameRules : MonoBehaviour
             }
         }
 
-        StartCoroutine(EnumeratorCombo(comboCount));
+        StartCoroutine(EndCombo(comboCount));
     }
-    IEnumerator EnumeratorCombo(int comboValueCheck)
+    IEnumerator EndCombo(int comboValueCheck)
     {
         yield return new WaitForSeconds(sec);
         if (comboValueCheck == comboCount)
