@@ -156,10 +156,10 @@ public class PurchaseManager : MonoBehaviour, IStoreListener
         gems60 = menuTypes[screenType].GetComponent<GemsPrice>().gems60;
         gems130 = menuTypes[screenType].GetComponent<GemsPrice>().gems130;
 
-        gems10.GetComponent<Text>().text = m_StoreController.products.WithID("gems_10").metadata.localizedPriceString;
-        gems22.GetComponent<Text>().text = m_StoreController.products.WithID("gems_22").metadata.localizedPriceString;
-        gems60.GetComponent<Text>().text = m_StoreController.products.WithID("gems_60").metadata.localizedPriceString;
-        gems130.GetComponent<Text>().text = m_StoreController.products.WithID("gems_130").metadata.localizedPriceString;
+        gems10.GetComponent<Text>().text = m_StoreController.products.WithID("gems_10").metadata.localizedPriceString.ToString();
+        gems22.GetComponent<Text>().text = m_StoreController.products.WithID("gems_22").metadata.localizedPriceString.ToString();
+        gems60.GetComponent<Text>().text = m_StoreController.products.WithID("gems_60").metadata.localizedPriceString.ToString();
+        gems130.GetComponent<Text>().text = m_StoreController.products.WithID("gems_130").metadata.localizedPriceString.ToString();
     }
 
     public void OnInitializeFailed(InitializationFailureReason error)
@@ -191,7 +191,7 @@ public class PurchaseManager : MonoBehaviour, IStoreListener
     /// <param name="args"></param>
     protected virtual void OnSuccessC(PurchaseEventArgs args)
     {
-        GetComponent<Game>().PurchaseManager_OnPurchaseConsumable(args);        // Проверка и запись покупки в игре
+        GetComponent<Game>().PurchaseManager_OnPurcahseConsumable(args);        // Проверка и запись покупки в игре
         Debug.Log(C_PRODUCTS[currentProductIndex] + " Buyed!");          
     }
 

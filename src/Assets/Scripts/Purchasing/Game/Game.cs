@@ -21,7 +21,7 @@ public class Game : MonoBehaviour {
 	private Scene m_Scene;
 	private string sceneName;
 	private string aspectRatio_string = "9x16";
-	public void PurchaseManager_OnPurchaseConsumable(PurchaseEventArgs args) {
+	public void PurchaseManager_OnPurcahseConsumable(PurchaseEventArgs args) {
 		m_Scene = UnityEngine.SceneManagement.SceneManager.GetActiveScene();
 		sceneName = m_Scene.name;
 		Debug.Log ("sceneName - " + sceneName);
@@ -63,10 +63,10 @@ public class Game : MonoBehaviour {
 				playerFields.GetComponent<PlayerMenus>().UpdateGemsMenu(130);  
 			}
 		}
-		Debug.Log (string.Format("You purchase: {0} - Consumable", args.purchasedProduct.definition.id));
+		Debug.Log (string.Format("You purchase: {0} - Consumable", new object[] { args.purchasedProduct.definition.id }));
 	}
 
-	private void PurchaseManager_OnPurchaseNonConsumable(PurchaseEventArgs args) {
+	private void PurchaseManager_OnPurcahseNonConsumable(PurchaseEventArgs args) {
 
 	}
 }
